@@ -323,12 +323,12 @@ namespace SyraRio.Model
                 // from white.
                 switch (source)
                 {
-                    case sourcePieceType.WhiteTill:
+                    case sourcePieceType.pieceTakenByWhite:
                         {
                             reserve = reserveWhite;
                             break;
                         }
-                    case sourcePieceType.BlackTill:
+                    case sourcePieceType.pieceTakenByBlack:
                         {
                             reserve = reserveBlack;
                             break;

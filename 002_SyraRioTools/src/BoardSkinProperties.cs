@@ -54,9 +54,8 @@ namespace SyraRio.Tools
 		{
 			skinParser = skinPareser;
 
-			// There are 7 slots indexed by the PieceType value. Slot 6 holds Bishop2, which
-			// getPieceImage redirects there. parseForPieceImages only fills the six named types,
-			// so slot 6 stays null unless PieceType.Bishop already equals 6.
+			// There are 7 slots indexed by the PieceType value. The skin's Bishop image goes to
+			// slot 6 (BishopWhite), and getPieceImage sends BishopBlack there too.
 			blackPieceImages = new Image[7];
 			whitePieceImages = new Image[7];
 		}
@@ -95,9 +94,9 @@ namespace SyraRio.Tools
 			Image im;
 			
 			int type = (int)piece.pieceType;
-			// Bishop2 is forced to index 6 regardless of its enum value. Other types index the
+			// BishopBlack is forced to index 6, the slot it shares with BishopWhite. Other types index the
 			// arrays by their numeric value, so that value must be below 7.
-			if(piece.pieceType == PieceType.Bishop2) type=6;
+			if(piece.pieceType == PieceType.BishopBlack) type=6;
 			
 			switch (piece.color )
 			{
@@ -331,7 +330,7 @@ namespace SyraRio.Tools
 						pt = PieceType.Knight;
 						break;
 					case "Bishop":
-						pt = PieceType.Bishop;
+						pt = PieceType.BishopWhite;
 						break;
 				}
 				

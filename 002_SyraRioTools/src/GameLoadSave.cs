@@ -198,7 +198,7 @@ namespace SyraRio.Tools
                   // Side to move comes from the parity of the history position after loading: an
                   // odd position gives white.
                   gameHistory.MoveOf =
-                      gameHistory.Position % 2 == 1 ? PieceColor.white : PieceColor.black;
+                      gameHistory.Position % 2 == 1 ? PieceColor.White : PieceColor.Black;
 					}
 					finally
 					{
@@ -252,7 +252,7 @@ namespace SyraRio.Tools
 					string s;
 					switch (moveAction.ActionType)
 					{
-						case MoveActionTypes.Parachute:
+						case MoveActionTypes.ParachutePieces:
                {
 							ActionParachutePieces thisAction = (ActionParachutePieces)moveAction;
 							XmlNode nodeParachute = oDoc.CreateElement("parachute",xmlnsGame);
@@ -280,7 +280,7 @@ namespace SyraRio.Tools
 							nodeAttack.SetAttribute("to", s);
 							break;
 					   }
-						case MoveActionTypes.ProduceAnAttack:
+						case MoveActionTypes.ProduceAttack:
 					   {
 							ActionProduceAttack thisAction = (ActionProduceAttack)moveAction;
 							XmlElement nodeMove = oDoc.CreateElement("attack", xmlnsGame);
@@ -303,7 +303,7 @@ namespace SyraRio.Tools
 							node.SetAttribute("kind", kind);
 							break;
 					   }
-						case MoveActionTypes.Initialize:
+						case MoveActionTypes.Initializing:
 					   {
 							XmlNode node = oDoc.CreateElement("initialize",xmlnsGame);
 							actionNode.AppendChild(node);
@@ -317,7 +317,7 @@ namespace SyraRio.Tools
 			private void DeserializeMoveActions(XmlReader reader)
 			{
 				reader.ReadStartElement("actions");
-				PieceColor moveOf = PieceColor.white;
+				PieceColor moveOf = PieceColor.White;
 				// Each action must start with an action element; the loop ends at the first node
 				// that is not one, which should be the closing actions tag.
 				while (reader.Name == "action" && reader.NodeType == XmlNodeType.Element)
@@ -327,9 +327,9 @@ namespace SyraRio.Tools
 					string stringValue;
 					stringValue = reader.GetAttribute("moveOf");
 					if (stringValue == "black")
-						moveOf = PieceColor.black;
+						moveOf = PieceColor.Black;
 					else
-						moveOf = PieceColor.white;
+						moveOf = PieceColor.White;
 
 					TimeSpan ts = new TimeSpan();
 					stringValue = reader.GetAttribute("totalTime");
@@ -580,7 +580,7 @@ namespace SyraRio.Tools
 				reader.ReadStartElement("moveOf");
 				string s = reader.ReadString();
 				// Anything other than "black" starts with white.
-				if (s == "black") gameOfChessDescription.StartingMoveOf = PieceColor.black; else gameOfChessDescription.StartingMoveOf = PieceColor.white;
+				if (s == "black") gameOfChessDescription.StartingMoveOf = PieceColor.Black; else gameOfChessDescription.StartingMoveOf = PieceColor.White;
 				reader.ReadEndElement();
 
 				reader.ReadStartElement("playerWhite");

@@ -34,7 +34,7 @@ namespace SyraRio.Tools
     /// </summary>
     private string formatPieceName(PieceType pt, bool withBishopColor)
     {
-      if (!withBishopColor && (pt == PieceType.WhiteBishop || pt == PieceType.BlackBishop))
+      if (!withBishopColor && (pt == PieceType.BishopWhite || pt == PieceType.BishopBlack))
         return notationOptions.Bishop;
       return notationOptions.getNotation(pt);
     }
@@ -94,14 +94,14 @@ namespace SyraRio.Tools
           // reads piece + "d1" + Attack + "d8".
           description = string.Format("{0}{1}{3}{2}", formatPieceName(apa.PieceType), formatCellPoint(apa.From), formatCellPoint(apa.To), notationOptions.Attack);
           break;
-        case MoveActionTypes.DoCastle:
+        case MoveActionTypes.Castle:
           ActionCastle ac = (ActionCastle)moveAction;
           if (ac.IsLong)
             description = notationOptions.CastleLong;
           else
             description = notationOptions.CastleShort;
           break;
-        case MoveActionTypes.Initialize:
+        case MoveActionTypes.Initializing:
           description = "sInitializing";
           break;
       }
@@ -127,7 +127,7 @@ namespace SyraRio.Tools
         {
           switch (p.pieceType)
           {
-            case PieceType.WhiteBishop: case PieceType.BlackBishop:
+            case PieceType.BishopWhite: case PieceType.BishopBlack:
               blist.Add((Bishop)p);
               break;
             case PieceType.Pawn:

@@ -427,7 +427,7 @@ namespace SyraRio.Tools
         /// </summary>
         void Append(MoveAction moveAction)// cell will chenged
         {
-            if (moveAction.ActionType == MoveActionTypes.ReserveStay)
+            if (moveAction.ActionType == MoveActionTypes.Initializing)
             {
                 // this action is only reserve stay
                 string newWhiteMove = "";
@@ -477,12 +477,12 @@ namespace SyraRio.Tools
         }
 
         /// <summary>
-        /// Maps a history index to a row. Index 1 maps to row 1 white, 2 to row 1 black, 3 to row 2
-        /// white and 4 to row 2 black. The row must already exist.
+        /// Maps a history index to a row. Index 0 maps to the reserve row, 1 to row 1 white, 2 to
+        /// row 1 black, 3 to row 2 white and 4 to row 2 black. The row must already exist.
         /// </summary>
         void UpdateItem(MoveAction ma, int gameHistoryIndex)// 0-based COUNT OF MOVES FROM 0
         {
-            int moveIndex = (gameHistoryIndex - 1) / 2 + 1;
+            int moveIndex = (gameHistoryIndex + 1) / 2;
             // Odd history indices are white moves, because index 0 is the reserve action.
             bool white = gameHistoryIndex % 2 == 1;
 
@@ -549,6 +549,15 @@ namespace SyraRio.Tools
             }
         }
 
+        /// <summary>
+        /// The typed indexer also tells a binding source the row type while the list is still
+        /// empty, so the grid's columns are bound from the start.
+        /// </summary>
+        public WholeMoveDescription this[int index]
+        {
+            get { return internalList[index]; }
+        }
+
         public int Count
         {
             get
@@ -559,13 +568,15 @@ namespace SyraRio.Tools
 
         /// <summary>
         /// Drops every row after the one holding the given history index. Index 3 keeps rows 0 and
-        /// 1 and removes from row 2; index 4 removes from row 3. moveNumber is left unchanged.
+        /// 1 and removes from row 2; index 4 removes from row 3. moveNumber goes back to the last
+        /// row kept, so the next white move is numbered after it.
         /// </summary>
         private void RemoveRemains(int gameHistoryFromIndex)
         {
             int moveFrom = gameHistoryFromIndex / 2 + 1;
             int howMany = this.Count - moveFrom;
             RemoveRange(moveFrom, howMany);
+            moveNumber = moveFrom - 1;
         }
 
 

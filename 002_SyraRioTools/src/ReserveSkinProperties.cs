@@ -43,7 +43,7 @@ namespace SyraRio.Tools
 
 		public Image imBorder(ReserveOrientation orient)
 		{
-			if (orient == ReserveOrientation.horizontal)
+			if (orient == ReserveOrientation.Horizontal)
 				return _imBorder_Horizontal;
 			else
 				return _imBorder_Vertical;
@@ -51,7 +51,7 @@ namespace SyraRio.Tools
 
 		public Image imAllCells(ReserveOrientation orient)
 		{
-			if (orient == ReserveOrientation.horizontal)
+			if (orient == ReserveOrientation.Horizontal)
 				return _imAllCells_Horizontal;
 			else
 				return _imAllCells_Vertical;
@@ -60,7 +60,7 @@ namespace SyraRio.Tools
 		public Image imHighlitedCell(PieceColor cellColor)
 		{
 			Image im = f_imHighlitedCell_White;
-			if (cellColor == PieceColor.black) im = f_imHighlitedCell_Black;
+			if (cellColor == PieceColor.Black) im = f_imHighlitedCell_Black;
 			return im;
 		}
 
@@ -140,8 +140,8 @@ namespace SyraRio.Tools
 			_imBlackCell = _board.imBlackCell;
 			_imWhiteCell = _board.imWhiteCell;
 			_imSelectedCell = _board.imSelectedCell;
-			f_imHighlitedCell_White = _board.imHighlitedCell(PieceColor.white);
-			f_imHighlitedCell_Black = _board.imHighlitedCell(PieceColor.black);
+			f_imHighlitedCell_White = _board.imHighlitedCell(PieceColor.White);
+			f_imHighlitedCell_Black = _board.imHighlitedCell(PieceColor.Black);
 
 			// The board arrays must not be longer than seven, or the copy runs past the end of the
 			// local arrays.
@@ -208,22 +208,22 @@ namespace SyraRio.Tools
 				string orient;
 				// An element with no orientation attribute, or an unknown value, is taken as
 				// horizontal.
-				ReserveOrientation reserveOrientation = ReserveOrientation.horizontal;
+				ReserveOrientation reserveOrientation = ReserveOrientation.Horizontal;
 				attr = node.Attributes.GetNamedItem("orientation");
 				if (attr != null)
 				{
 					orient = attr.Value;
 					switch (orient)
 					{
-						case "horizontal": reserveOrientation = ReserveOrientation.horizontal; break;
-						case "vertical": reserveOrientation = ReserveOrientation.vertical; break;
+						case "horizontal": reserveOrientation = ReserveOrientation.Horizontal; break;
+						case "vertical": reserveOrientation = ReserveOrientation.Vertical; break;
 					}
 				}
 				string src = skinParser.getImageSrc("self::s:*", node);
 				if (src != null)
 					switch (reserveOrientation)
 					{
-						case ReserveOrientation.horizontal:
+						case ReserveOrientation.Horizontal:
 							// Only the first image found for each orientation is used; later
 							// duplicates are ignored.
 							if (!OF.horizontal)
@@ -232,7 +232,7 @@ namespace SyraRio.Tools
 								OF.horizontal = true;
 							}
 							break;
-						case ReserveOrientation.vertical:
+						case ReserveOrientation.Vertical:
 							if (!OF.vertical)
 							{
 								_imAllCells_Vertical = new Bitmap(src, true);
@@ -340,10 +340,10 @@ namespace SyraRio.Tools
 			Image im;
 			switch (piece.color)
 			{
-				case PieceColor.black:
+				case PieceColor.Black:
 					im = f_blackPieceImages[(int)piece.pieceType];
 					break;
-				case PieceColor.white:
+				case PieceColor.White:
 				default:
 					im = f_whitePieceImages[(int)piece.pieceType];
 					break;

@@ -166,7 +166,7 @@ namespace SyraRio.VisualElements
                             if (!draggedPiece.IsFrozen)
                                 if (draggedPiece.color == board.BoardState.ownerGameState.MoveOf)
 								{
-									PieceDragEventArgs pde = new PieceDragEventArgs(draggedPiece, sourcePieceType.FromBoard);
+									PieceDragEventArgs pde = new PieceDragEventArgs(draggedPiece, sourcePieceType.SPT_MainBoard);
 									board.PieceDragEvent_(board, pde);
 								}
 						}
@@ -619,7 +619,7 @@ namespace SyraRio.VisualElements
 			{
 				// Empty-type pieces are skipped, so the cell keeps whatever background was just
 				// drawn under it.
-				if (piece.pieceType != PieceType.Empty)
+				if (piece.pieceType != PieceType.None)
 				{
 					Image imPiece = SkinParser.Board.getPieceImage(piece);
 

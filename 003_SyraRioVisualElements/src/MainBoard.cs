@@ -296,13 +296,13 @@ namespace SyraRio.VisualElements
 
         /// <summary>
         /// Repaints only the cells the event names and calls Update so each change shows at once; a
-        /// failed move or an undo redraws the whole board because the changed cells are not listed.
+        /// cleared board or a whole-board update redraws everything because the changed cells are not listed.
         /// </summary>
         private void MainBoard_StateChange(object sender, BoardStateChangedEventArgs e)
         {
             switch (e.changeType)
             {
-                case BoardStateChangeTypes.bstRemove:
+                case BoardStateChangeTypes.RemovePiece:
                     {
                         // Each case casts to the args type that matches its change type; an event
                         // whose type and class differ throws here.
@@ -313,7 +313,7 @@ namespace SyraRio.VisualElements
                         Update();
                     } break;
 
-                case BoardStateChangeTypes.bstPut:
+                case BoardStateChangeTypes.PutPiece:
                     {
                         BoardPutPieceEventArgs a = (BoardPutPieceEventArgs)e;
 
@@ -322,14 +322,14 @@ namespace SyraRio.VisualElements
                         Update();
                     } break;
 
-                case BoardStateChangeTypes.bstMove:
+                case BoardStateChangeTypes.MovePiece:
                     {
                         BoardMovePieceEventArgs a = (BoardMovePieceEventArgs)e;
 
                         DrawMovePiece(a.Piece, a.PointFrom, a.PointTo);
                     } break;
 
-                case BoardStateChangeTypes.bstProduceAttack:
+                case BoardStateChangeTypes.ProduceAttack:
                     {
                         BoardProduceAttackEventArgs a = (BoardProduceAttackEventArgs)e;
 
@@ -349,7 +349,7 @@ namespace SyraRio.VisualElements
                         Update();
                     } break;
 
-                case BoardStateChangeTypes.bstCastle:
+                case BoardStateChangeTypes.Castle:
                     {
                         BoardCastleEventArgs a = (BoardCastleEventArgs)e;
 
@@ -365,7 +365,7 @@ namespace SyraRio.VisualElements
                         Update();
                     } break;
 
-                case BoardStateChangeTypes.bstFreeze:
+                case BoardStateChangeTypes.FreezePiece:
                     {
                         // The piece stays on its cell, so the cell is cleared and drawn again to
                         // show its frozen look.
@@ -377,8 +377,8 @@ namespace SyraRio.VisualElements
                         Update();
                     } break;
 
-                case BoardStateChangeTypes.bstMoveFail:
-                case BoardStateChangeTypes.bstUndo:
+                case BoardStateChangeTypes.ClearBoard:
+                case BoardStateChangeTypes.AllUpdated:
                     {
                         DrawBoard();
                     } break;

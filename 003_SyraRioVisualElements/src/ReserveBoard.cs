@@ -389,16 +389,16 @@ namespace SyraRio.VisualElements {
 
 		private void PieceReserve_BoardStateChange(object sender, SyraRio.Model.BoardStateChangedEventArgs e){
 			switch(e.changeType){
-				case SyraRio.Model.BoardStateChangeTypes.Move:
+				case SyraRio.Model.BoardStateChangeTypes.MovePiece:
 					SyraRio.Model.BoardMovePieceEventArgs moveArgs = (SyraRio.Model.BoardMovePieceEventArgs)e;
 					DrawMovePiece(moveArgs.Piece,moveArgs.PointFrom,moveArgs.PointTo);
 					break;
-				case SyraRio.Model.BoardStateChangeTypes.Remove:
+				case SyraRio.Model.BoardStateChangeTypes.RemovePiece:
 					SyraRio.Model.BoardRemovePieceEventArgs removeArgs = (SyraRio.Model.BoardRemovePieceEventArgs)e;
 					bool reshuffled = false;
 					CellPoint takenPiecePoint = removeArgs.PointFrom;
 					Piece takenPiece = removeArgs.Piece;
-					if(takenPiece.pieceType == PieceType.pawn){
+					if(takenPiece.pieceType == PieceType.Pawn){
 						// Scans from the far end of the row back towards the vacated cell, so the
 						// last pawn in the row found to the right of the gap is moved into it.
 						// Only one pawn moves per removal, which keeps pawns packed to the left of
@@ -406,7 +406,7 @@ namespace SyraRio.VisualElements {
 						for(int ean = cellsDimentionX ; !reshuffled && ean-- > takenPiecePoint.X; )
 							if(reserveState.isCellOccupied(ean,takenPiecePoint.Y)){
 								Piece pawnFromEnd = reserveState.PieceAt(new CellPoint(ean,takenPiecePoint.Y));
-								if(pawnFromEnd.pieceType == PieceType.pawn){
+								if(pawnFromEnd.pieceType == PieceType.Pawn){
 									reserveState.movePiece(pawnFromEnd.Coords,takenPiecePoint);
 									reshuffled = true;
 								}
@@ -419,17 +419,17 @@ namespace SyraRio.VisualElements {
 						InvalidateCell(removeArgs.PointFrom);
 					}
 					break;
-				case SyraRio.Model.BoardStateChangeTypes.Push:
+				case SyraRio.Model.BoardStateChangeTypes.PutPiece:
 					SyraRio.Model.BoardPutPieceEventArgs putArgs = (SyraRio.Model.BoardPutPieceEventArgs)e;
 					DrawPieceOnCell(putArgs.TargetPoint);
 					InvalidateCell(putArgs.TargetPoint);
 					Update();
 					break;
-				case SyraRio.Model.BoardStateChangeTypes.Paint:
+				case SyraRio.Model.BoardStateChangeTypes.ClearBoard:
 					if(drawPrepared)
 						DrawBoard();
 					break;
-				case SyraRio.Model.BoardStateChangeTypes.Pass:
+				case SyraRio.Model.BoardStateChangeTypes.AllUpdated:
 					// The reserve opens only when the side to move is this reserve's opponent
 					// color, and it is dimmed otherwise.
 					Opened = gameState.MoveOf == f_opponentColor;
@@ -442,7 +442,7 @@ namespace SyraRio.VisualElements {
 
 		private void PieceReserve_GameStateChange(object sender, SyraRio.Model.GameStateChangedEventArgs e){
 			SyraRio.Model.GameStateChangeTypes gameStateChange = e.changeType;
-			if(gameStateChange == SyraRio.Model.GameStateChangeTypes.MovePass){
+			if(gameStateChange == SyraRio.Model.GameStateChangeTypes.MoveOfChanged){
 				SyraRio.Model.GameMoveOfChangedEventArgs gameMoveOfChange = (SyraRio.Model.GameMoveOfChangedEventArgs)e;
 				// The same open/closed rule is applied when the game passes the move.
 				if(f_opponentColor == gameMoveOfChange.MoveOf)
@@ -500,7 +500,7 @@ namespace SyraRio.VisualElements {
 								// While a king is in the reserve, only the king can be dragged
 								// out. Other pieces can still be selected but raise no drag event.
 								if(rs.IsKingInReserve){
-									if(rs.PieceAt(filePoint).pieceType != PieceType.king)
+									if(rs.PieceAt(filePoint).pieceType != PieceType.King)
 										raisePieceDragEvent = false;
 								}
 								if(raisePieceDragEvent){
@@ -544,7 +544,7 @@ namespace SyraRio.VisualElements {
 									// This is the same king rule as on mouse down, so the cursor
 									// only changes over a piece that can actually be taken out.
 									if(rs.IsKingInReserve){
-										if(rs.PieceAt(pp).pieceType == PieceType.king)
+										if(rs.PieceAt(pp).pieceType == PieceType.King)
 											cursorNotDefault = true;
 									}
 									else
