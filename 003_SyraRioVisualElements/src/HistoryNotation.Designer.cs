@@ -12,6 +12,9 @@ namespace SyraRio.VisualElements
         private System.Windows.Forms.DataGridViewTextBoxColumn WhiteReserve;
         private System.Windows.Forms.DataGridViewTextBoxColumn BlackReserve;
         private System.Windows.Forms.DataGridViewTextBoxColumn Comments;
+        private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
+        private System.Windows.Forms.ToolStripMenuItem whiteReserveToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem blackReserveToolStripMenuItem;
 
         protected override void Dispose(bool disposing)
         {
@@ -33,8 +36,12 @@ namespace SyraRio.VisualElements
             this.WhiteReserve = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.BlackReserve = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Comments = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.whiteReserveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.blackReserveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             ((System.ComponentModel.ISupportInitialize)(this.notationHelperBindingSource)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
+            this.contextMenuStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
             // dataGridView1
@@ -45,6 +52,7 @@ namespace SyraRio.VisualElements
             this.dataGridView1.AllowUserToResizeRows = false;
             this.dataGridView1.AutoGenerateColumns = false;
             this.dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dataGridView1.ContextMenuStrip = this.contextMenuStrip1;
             this.dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.index,
             this.WhiteMove,
@@ -123,6 +131,25 @@ namespace SyraRio.VisualElements
             this.Comments.Name = "Comments";
             this.Comments.ReadOnly = true;
             // 
+            // contextMenuStrip1
+            // 
+            this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.whiteReserveToolStripMenuItem,
+            this.blackReserveToolStripMenuItem});
+            this.contextMenuStrip1.Name = "contextMenuStrip1";
+            // 
+            // whiteReserveToolStripMenuItem
+            // 
+            this.whiteReserveToolStripMenuItem.Name = "whiteReserveToolStripMenuItem";
+            this.whiteReserveToolStripMenuItem.Text = "White reserve";
+            this.whiteReserveToolStripMenuItem.Click += new System.EventHandler(this.whiteReserveToolStripMenuItem_Click);
+            // 
+            // blackReserveToolStripMenuItem
+            // 
+            this.blackReserveToolStripMenuItem.Name = "blackReserveToolStripMenuItem";
+            this.blackReserveToolStripMenuItem.Text = "Black reserve";
+            this.blackReserveToolStripMenuItem.Click += new System.EventHandler(this.blackReserveToolStripMenuItem_Click);
+            // 
             // HistoryNotation
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
@@ -134,6 +161,7 @@ namespace SyraRio.VisualElements
             this.Size = new System.Drawing.Size(390, 310);
             ((System.ComponentModel.ISupportInitialize)(this.notationHelperBindingSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
+            this.contextMenuStrip1.ResumeLayout(false);
             this.ResumeLayout(false);
         }
     }

@@ -166,6 +166,7 @@ namespace SyraRio.VisualElements
 
         public void ResetItem(int position)
         {
+            this.notationHelperBindingSource.ResetItem(position);
         }
         #endregion
 
@@ -281,10 +282,12 @@ namespace SyraRio.VisualElements
         
         private void whiteReserveToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            this.IsViewWhiteReserve = !this.IsViewWhiteReserve;
         }
 
         private void blackReserveToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            this.IsViewBlackReserve = !this.IsViewBlackReserve;
         }
         #endregion
 

@@ -31,9 +31,21 @@ namespace SyraRio
 
         private void NewGame()
         {
-            gameState.Reset();
+            ChangeHistoryList(gameState.Reset);
             chessClocks.Reset();
             chessClocks.Start();
+        }
+
+        /// <summary>
+        /// The notation table is rebuilt while the history list changes, and the cell it selects
+        /// then is not the player's choice, so it does not move the history.
+        /// </summary>
+        private void ChangeHistoryList(MethodInvoker change)
+        {
+            bool raise = historyNotation.RaisePositionChangeEvents;
+            historyNotation.RaisePositionChangeEvents = false;
+            change();
+            historyNotation.RaisePositionChangeEvents = raise;
         }
 
         /// <summary>
@@ -55,7 +67,7 @@ namespace SyraRio
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            gameLoadSave.LoadGame();
+            ChangeHistoryList(delegate { gameLoadSave.LoadGame(); });
             FollowHistory();
         }
 
@@ -111,7 +123,7 @@ namespace SyraRio
         private void gameState_ArisingMoveAction(object sender, MoveActionArisingEventsArgs e)
         {
             if (!gameHistory.IsLast)
-                gameHistory.RemoveRemains();
+                ChangeHistoryList(gameHistory.RemoveRemains);
         }
 
         private void gameState_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -138,11 +150,7 @@ namespace SyraRio
         private void gameHistory_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "Position")
-            {
-                historyNotation.RaisePositionChangeEvents = false;
-                historyNotation.Position = gameHistory.Position;
-                historyNotation.RaisePositionChangeEvents = true;
-            }
+                ChangeHistoryList(delegate { historyNotation.Position = gameHistory.Position; });
         }
 
         private void gameState_PawnTransforming(object sender, PawnTransformingEventsArgs e)

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using System.Xml.Schema;
+using SyraRio.Common;
+using SyraRio.Model;
+using SyraRio.Tools;
+using SyraRio.VisualElements;
+using Xunit;
+
+namespace SyraRio.Tests
+{
+    public class ToolsTests
+    {
+        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+        [Fact]
+        public void DefaultSkinGivesTheSizesAndAnImageForEveryPiece()
+        {
+            SkinParser skin = new SkinParser();
+            GameState state = new GameState();
+
+            Assert.Equal(8, skin.Board.cellsDimentionX);
+            Assert.Equal(8, skin.Board.cellsDimentionY);
+            Assert.Equal(40, skin.Board.cellWidth);
+            Assert.Equal(320, skin.Board.imAllCells.Width);
+            Assert.Equal(340, skin.Board.imBorder.Width);
+            Assert.Equal(40, skin.Reserve.cellHeight);
+            Assert.Equal(320, skin.Reserve.imAllCells(ReserveOrientation.Horizontal).Width);
+            Assert.Equal(80, skin.Reserve.imAllCells(ReserveOrientation.Horizontal).Height);
+            Assert.Equal(80, skin.Reserve.imAllCells(ReserveOrientation.Vertical).Width);
+            Assert.NotNull(skin.Board.attackedKingWhite);
+            Assert.NotNull(skin.Board.attackedKingBlack);
+            Assert.NotNull(skin.curOverPiece);
+            foreach (Reserve reserve in new Reserve[] { state.reserveWhite, state.reserveBlack })
+                foreach (Piece piece in reserve.aPieces)
+                    Assert.NotNull(skin.Board.getPieceImage(piece));
+        }
+
+        [Fact]
+        public void SavedGameLoadsBackIntoAnEqualHistoryNotationAndBoard()
+        {
+            JoinedGame saved = new JoinedGame();
+            saved.PlayOpening();
+            saved.Move("e8", "d8");
+            saved.Move("e1", "g1");
+            saved.Move("d8", "e8");
+
+            JoinedGame loaded = SaveAndLoad(saved);
+
+            Assert.Equal(saved.History.Count, loaded.History.Count);
+            for (int i = 0; i < saved.History.Count; i++)
+                Assert.Equal(saved.Action(i).ToString(), loaded.Action(i).ToString());
+            Assert.Equal(saved.Notation.Count, loaded.Notation.Count);
+            for (int i = 0; i < saved.Notation.Count; i++)
+                Assert.Equal(saved.Row(i), loaded.Row(i));
+            Assert.Equal(saved.Snapshot(), loaded.Snapshot());
+            Assert.Equal(saved.History.Count, loaded.History.Position);
+            Assert.Equal(PieceColor.White, loaded.State.MoveOf);
+        }
+
+        [Fact]
+        public void NewGameSavedAtOnceLoadsBack()
+        {
+            JoinedGame saved = new JoinedGame();
+
+            JoinedGame loaded = SaveAndLoad(saved);
+
+            Assert.Equal(1, loaded.History.Count);
+            Assert.Equal(saved.Row(0), loaded.Row(0));
+            Assert.Equal(1, loaded.Notation.Count);
+        }
+
+        /// <summary>
+        /// Writes the game as SaveGame does and reads it back as LoadGame does; the file dialogs
+        /// are passed by.
+        /// </summary>
+        static JoinedGame SaveAndLoad(JoinedGame saved)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".kcgame");
+            GameLoadSave writer = new GameLoadSave();
+            writer.GameHistory = saved.History;
+            XmlDocument doc = (XmlDocument)typeof(GameLoadSave).GetMethod("SerialiazeAll", Private).Invoke(writer, null);
+            doc.Save(file);
+
+            XmlReaderSettings settings = new XmlReaderSettings();
+            settings.ValidationType = ValidationType.Schema;
+            settings.Schemas.Add(null, Path.Combine(Application.StartupPath, "Games", "game.xsd"));
+            List<string> errors = new List<string>();
+            settings.ValidationEventHandler += delegate(object s, ValidationEventArgs e) { errors.Add(e.Message); };
+            using (XmlReader reader = XmlReader.Create(file, settings))
+                while (reader.Read()) { }
+            Assert.Empty(errors);
+
+            JoinedGame loaded = new JoinedGame();
+            GameLoadSave reader2 = new GameLoadSave();
+            reader2.GameHistory = loaded.History;
+            OpenFileDialog dialog = (OpenFileDialog)typeof(GameLoadSave).GetField("openGameDialog", Private).GetValue(reader2);
+            dialog.FileName = file;
+            typeof(GameLoadSave).GetMethod("DeserealizeAll", Private).Invoke(reader2, new object[] { file });
+            loaded.History.MoveLastAndUpdateNotation();
+            File.Delete(file);
+            return loaded;
+        }
+
+        [Fact]
+        public void ClocksConstructWithTheirImages()
+        {
+            ChessClocks clocks = new ChessClocks();
+            ClockIndicator indicator = new ClockIndicator();
+
+            ImageList buttons = (ImageList)typeof(ChessClocks).GetField("imageList1", Private).GetValue(clocks);
+            Assert.Equal(2, buttons.Images.Count);
+            Assert.Equal(24, buttons.Images[1].Width);
+            Assert.Equal(72, indicator.Width);
+            Assert.Equal(19, indicator.Height);
+            ImageList numbers = (ImageList)typeof(ClockIndicator).GetField("imlNumbers", Private).GetValue(indicator);
+            Assert.Equal(13 * 9, numbers.Images[0].Width);
+        }
+    }
+}
