@@ -101,6 +101,11 @@ namespace SyraRio.Tools
           else
             description = notationOptions.CastleShort;
           break;
+        // The pawn's move is followed by the piece it becomes, as in "Ph7-h8Q".
+        case MoveActionTypes.PawnTransformation:
+          ActionPawnTransformation apt = (ActionPawnTransformation)moveAction;
+          description = string.Format("{0}{1}-{2}{3}", notationOptions.Pawn, formatCellPoint(apt.From), formatCellPoint(apt.To), formatPieceName(apt.ResultPieceType));
+          break;
         case MoveActionTypes.Initializing:
           description = "sInitializing";
           break;

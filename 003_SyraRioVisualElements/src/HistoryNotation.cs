@@ -389,7 +389,11 @@ namespace SyraRio.VisualElements
                 {
                     System.Windows.Forms.DataGridViewCell currentRowCell = dataGridView1.Rows[cell.Y].Cells[cell.X];
                     if (!currentRowCell.Selected)
+                    {
+                        // The grid is single-select, but Mono's grid keeps the old selection.
+                        dataGridView1.ClearSelection();
                         dataGridView1.Rows[cell.Y].Cells[cell.X].Selected = true;
+                    }
                 }
                 catch
                 {

@@ -87,6 +87,7 @@ namespace SyraRio.Tests
             Assert.Equal("2|Ra1xa5|Q, 2N, 2B, 7P|Ke8-d8|Q, 2R, 2N, 2B, 7P", g.Row(2));
             Assert.Equal("3|0-0|Q, 2N, 2B, 7P|Kd8-e8|Q, 2R, 2N, 2B, 7P", g.Row(3));
             Assert.Equal("4|Ph4-h5|Q, 2N, 2B, 7P|Ke8-d8|Q, 2R, 2N, 2B, 7P", g.Row(4));
+            Assert.Equal("7|Ph7-h8N|Q, 2N, 2B, 7P||", g.Row(7));
         }
 
         [Fact]

@@ -7,6 +7,7 @@ using SyraRio.Model;
 using SyraRio.Tools;
 using SyraRio.VisualElements;
 using Xunit;
+using MainBoard = SyraRio.VisualElements.MainBoard;
 
 namespace SyraRio.Tests
 {
@@ -67,7 +68,7 @@ namespace SyraRio.Tests
         /// </summary>
         void DropOnBoard(Piece piece, sourcePieceType source, string cell)
         {
-            Control board = Field<Control>(form, "mainBoard");
+            MainBoard board = Field<MainBoard>(form, "mainBoard");
             CellPoint p = JoinedGame.Cell(cell);
             Point screen = board.PointToScreen(new Point(10 + 40 * p.X + 20, 10 + 40 * p.Y + 20));
             DraggedPiece dragged = new DraggedPiece(piece);
@@ -114,6 +115,30 @@ namespace SyraRio.Tests
             Assert.True(Field<ReserveBoard>(form, "reserveBoardBlack").Opened);
             Assert.False(Field<ReserveBoard>(form, "reserveBoardWhite").Opened);
             Assert.Equal("Ke1", notation[1].WhiteMove);
+        }
+
+        [Fact]
+        public void DroppedPiecesGoBackToTheReserveByMenu()
+        {
+            DropFromReserve(PieceType.King, "e1");
+            DropFromReserve(PieceType.Pawn, "a2");
+
+            Menu("returnToReserveToolStripMenuItem");
+
+            Assert.Empty(state.board.aPieces);
+            Assert.Equal(16, state.reserveWhite.aPieces.Count);
+            Assert.False(state.IsTakingOutFromReserveGoing);
+            Assert.Equal(1, history.Count);
+        }
+
+        [Fact]
+        public void ViewMenuRotatesTheBoard()
+        {
+            MainBoard board = Field<MainBoard>(form, "mainBoard");
+
+            Menu("rotateBoardToolStripMenuItem");
+
+            Assert.True(board.Rotated);
         }
 
         [Fact]
