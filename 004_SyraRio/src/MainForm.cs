@@ -31,16 +31,16 @@ namespace SyraRio
 
         private void NewGame()
         {
-            ChangeHistoryList(gameState.Reset);
+            WithoutNotationPositionEvents(gameState.Reset);
             chessClocks.Reset();
             chessClocks.Start();
         }
 
         /// <summary>
-        /// The notation table is rebuilt while the history list changes, and the cell it selects
-        /// then is not the player's choice, so it does not move the history.
+        /// Runs a change during which the notation table selects cells that are not the player's
+        /// choice (it is rebuilt, or it follows the history), so they do not move the history.
         /// </summary>
-        private void ChangeHistoryList(MethodInvoker change)
+        private void WithoutNotationPositionEvents(MethodInvoker change)
         {
             bool raise = historyNotation.RaisePositionChangeEvents;
             historyNotation.RaisePositionChangeEvents = false;
@@ -67,7 +67,7 @@ namespace SyraRio
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            ChangeHistoryList(delegate { gameLoadSave.LoadGame(); });
+            WithoutNotationPositionEvents(delegate { gameLoadSave.LoadGame(); });
             FollowHistory();
         }
 
@@ -123,7 +123,7 @@ namespace SyraRio
         private void gameState_ArisingMoveAction(object sender, MoveActionArisingEventsArgs e)
         {
             if (!gameHistory.IsLast)
-                ChangeHistoryList(gameHistory.RemoveRemains);
+                WithoutNotationPositionEvents(gameHistory.RemoveRemains);
         }
 
         private void gameState_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -150,7 +150,7 @@ namespace SyraRio
         private void gameHistory_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "Position")
-                ChangeHistoryList(delegate { historyNotation.Position = gameHistory.Position; });
+                WithoutNotationPositionEvents(delegate { historyNotation.Position = gameHistory.Position; });
         }
 
         private void gameState_PawnTransforming(object sender, PawnTransformingEventsArgs e)
