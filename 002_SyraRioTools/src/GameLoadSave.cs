@@ -293,6 +293,18 @@ namespace SyraRio.Tools
 							nodeMove.SetAttribute("captured", thisAction.CapturedPiece.ToString());
 							break;
 					   }
+						case MoveActionTypes.PawnTransformation:
+					   {
+							ActionPawnTransformation thisAction = (ActionPawnTransformation)moveAction;
+							XmlElement nodeTransformation = oDoc.CreateElement("transformation", xmlnsGame);
+							actionNode.AppendChild(nodeTransformation);
+							nodeTransformation.SetAttribute("piece", thisAction.ResultPieceType.ToString());
+							string fromNotation = CellPointToNotation(thisAction.From);
+							nodeTransformation.SetAttribute("from", fromNotation);
+							s = CellPointToNotation(thisAction.To);
+							nodeTransformation.SetAttribute("to", s);
+							break;
+					   }
 						case MoveActionTypes.Castle:
 					   {
 							ActionCastle thisAction = (ActionCastle)moveAction;
@@ -377,6 +389,7 @@ namespace SyraRio.Tools
 								break;
 							}
 						case "move":
+						case "transformation":
 							{
 								string stringPieceType;
 								PieceType pieceType;
@@ -392,8 +405,14 @@ namespace SyraRio.Tools
 								stringValue = reader.GetAttribute("to");
 								cpTo = NotationToCellPoint(stringValue);
 
-								ActionMovePiece thisAction = new ActionMovePiece(pieceType, cpFrom, cpTo);
-								moveAction = thisAction;
+								// A transformation has the move's attributes, its piece being the one the pawn becomes.
+								if (reader.Name == "transformation")
+									moveAction = new ActionPawnTransformation(pieceType, cpFrom, cpTo);
+								else
+								{
+									ActionMovePiece thisAction = new ActionMovePiece(pieceType, cpFrom, cpTo);
+									moveAction = thisAction;
+								}
 
 								if (reader.IsEmptyElement)
 									reader.Read();

@@ -101,5 +101,21 @@ namespace SyraRio.Tests
             Finish();
             Move("a1", "a5");
         }
+
+        /// <summary>
+        /// After the opening and White's castle: the black king steps between e8 and d8 while the
+        /// white h pawn walks from h4 to h8, where it is promoted.
+        /// </summary>
+        public void PromoteTheHPawn()
+        {
+            Move("d8", "e8");
+            Move("h4", "h5");
+            Move("e8", "d8");
+            Move("h5", "h6");
+            Move("d8", "e8");
+            Move("h6", "h7");
+            Move("e8", "d8");
+            Move("h7", "h8");
+        }
     }
 }

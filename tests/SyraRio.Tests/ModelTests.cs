@@ -68,14 +68,7 @@ namespace SyraRio.Tests
             Assert.Null(g.At("e1"));
             Assert.Null(g.At("h1"));
 
-            g.Move("d8", "e8");
-            g.Move("h4", "h5");
-            g.Move("e8", "d8");
-            g.Move("h5", "h6");
-            g.Move("d8", "e8");
-            g.Move("h6", "h7");
-            g.Move("e8", "d8");
-            g.Move("h7", "h8");
+            g.PromoteTheHPawn();
 
             Assert.IsType<ActionPawnTransformation>(g.Action(13));
             Assert.Equal(PieceType.Knight, g.At("h8").pieceType);

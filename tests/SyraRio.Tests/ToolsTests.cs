@@ -44,10 +44,13 @@ namespace SyraRio.Tests
         public void SavedGameLoadsBackIntoAnEqualHistoryNotationAndBoard()
         {
             JoinedGame saved = new JoinedGame();
+            saved.State.PawnTransforming += delegate(object s, PawnTransformingEventsArgs e) { e.SelectedPiece = PieceType.BishopBlack; };
             saved.PlayOpening();
             saved.Move("e8", "d8");
             saved.Move("e1", "g1");
+            saved.PromoteTheHPawn();
             saved.Move("d8", "e8");
+            Assert.IsType<ActionPawnTransformation>(saved.Action(13));
 
             JoinedGame loaded = SaveAndLoad(saved);
 
