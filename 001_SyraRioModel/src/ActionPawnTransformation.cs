@@ -13,6 +13,12 @@ namespace SyraRio.Model
         PieceType resultPieceType;
         public PieceType ResultPieceType { get { return resultPieceType; } }
 
+        PieceType capturedPiece;
+        /// <summary>
+        /// The piece the pawn captured on To; None for a plain step.
+        /// </summary>
+        public PieceType CapturedPiece { get { return capturedPiece; } set { capturedPiece = value; } }
+
         /// <summary>
         /// The pawn's move and the piece it becomes are stored together in one entry.
         /// </summary>

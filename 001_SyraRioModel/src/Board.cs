@@ -317,8 +317,9 @@ namespace SyraRio.Model
         {
             get { return f_isColorInversed; }
             // Inverting the cell colours can leave the queen and bishops on the wrong colour, so
-            // they are moved back at once.
-            set { f_isColorInversed = value; setQueenOnHerColor(); setBishopsOnTheirColor(); }
+            // they are moved back at once; the swaps raise no events of their own, so listeners
+            // are told that the whole reserve changed.
+            set { f_isColorInversed = value; setQueenOnHerColor(); setBishopsOnTheirColor(); OnAllUpdated(); }
         }
 
         public override void Reset()

@@ -17,7 +17,7 @@ namespace SyraRio.Model
         private PieceColor opponentColor;
         /// <summary>
         /// Cleared when the king is placed off its home square or leaves it; while false,
-        /// placements and departures are ignored and both castle properties return false.
+        /// placements and king departures are ignored and both castle properties return false.
         /// </summary>
         private bool isCastleMayBeInFuture;
 
@@ -349,7 +349,9 @@ namespace SyraRio.Model
         /// <param name="p">The escaping piece.</param>
         public void TracePieceIsLeavePlace(Piece p, CellPoint oldCoords, int moveCounter)
         {
-            if (this.isCastleMayBeInFuture)
+            // A rook's departure is kept even while castling is ruled out, because returning the
+            // king to reserve can bring castling back.
+            if (this.isCastleMayBeInFuture || p.pieceType == PieceType.Rook)
                 switch (p.pieceType)
                 {
                     case PieceType.King:

@@ -36,6 +36,12 @@ namespace SyraRio.Model
                 // A null value is ignored and the previous binding stays.
                 if (value != null)
                 {
+                    // The previous game state no longer reports to this history.
+                    if (this.gameState != null)
+                    {
+                        this.gameState.StateChangedEvent -= gameState_StateChangedEvent;
+                        this.gameState.MoveActionArised -= gameState_MoveActionArised;
+                    }
                     this.gameState = value;
 
                     // Handlers are removed before they are added, so setting the same GameState
@@ -714,6 +720,11 @@ namespace SyraRio.Model
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (this.gameState != null))
+            {
+                this.gameState.StateChangedEvent -= gameState_StateChangedEvent;
+                this.gameState.MoveActionArised -= gameState_MoveActionArised;
             }
 
             base.Dispose(disposing);

@@ -356,10 +356,14 @@ namespace SyraRio.Model
             {
 
                 // When the piece cannot reach the target by a plain move, the target is treated as
-                // a capture; ProduceAttack then expects a piece to stand on targetPoint.
+                // a capture; ProduceAttack then expects a piece to stand on targetPoint. A pawn
+                // capturing onto the last line is promoted, the promotion taking the captured piece.
                 if (!piece.canMoveInAccessibility(this.board, targetPoint))
                 {
-                    this.ProduceAttack(piece, targetPoint, pointFrom);
+                    if (piece.pieceType == PieceType.Pawn && ((Pawn)piece).IsEndLine(board, targetPoint))
+                        this.PawnTransformation(piece, pointFrom, targetPoint);
+                    else
+                        this.ProduceAttack(piece, targetPoint, pointFrom);
                 }
                 else
                 {
@@ -501,8 +505,10 @@ namespace SyraRio.Model
 
             OnPawnTransforming(this, args);
 
-            MoveAction ma = new ActionPawnTransformation(args.SelectedPiece, pointFrom,
+            ActionPawnTransformation ma = new ActionPawnTransformation(args.SelectedPiece, pointFrom,
                 targetPoint);
+            if (board.isCellOccupied(targetPoint))
+                ma.CapturedPiece = board.PieceAt(targetPoint).pieceType;
 
 
             ma.MoveOf = this.MoveOf;
@@ -601,9 +607,8 @@ namespace SyraRio.Model
 
                     Piece castledRook = this.board.PieceAt(ac.RookTo);
                     this.board.movePiece(ac.RookTo, ac.RookFrom);
-                    // The rook is traced with the king's origin ac.From, not ac.RookFrom, unlike
-                    // MakeMove which traces the rook at RookFrom.
-                    csm.TracePieceTakingBack(castledRook, ac.From, status.Moves - 1);
+                    // The rook is traced at RookFrom, as MakeMove traced it.
+                    csm.TracePieceTakingBack(castledRook, ac.RookFrom, status.Moves - 1);
 
                     break;
                 case MoveActionTypes.PawnTransformation:
@@ -625,6 +630,11 @@ namespace SyraRio.Model
                     // read from To before the pawn returned, so both squares are right even if
                     // From and To were the same.
                     this.board.removePiece(currPiece);
+
+                    // A piece the pawn captured goes back onto To, as for a capture.
+                    if (apt.CapturedPiece != PieceType.None)
+                        this.board.putPiece(this.CapturedPieces.Remove(apt.CapturedPiece,
+                            apTcolor == PieceColor.White ? PieceColor.Black : PieceColor.White), apt.To);
 
 
 
@@ -720,6 +730,15 @@ namespace SyraRio.Model
                     Piece removingPawn = this.board.PieceAt(apt.From);
 
                     this.CapturedPieces.Add(removingPawn);
+
+                    // A pawn that captures onto the last line takes the piece standing there, whose
+                    // type the action keeps so that TakeBack can return it.
+                    Piece takenByPawn = this.board.PieceAt(apt.To);
+                    if (takenByPawn != null)
+                    {
+                        this.board.removePiece(takenByPawn);
+                        this.CapturedPieces.Add(takenByPawn);
+                    }
 
                     Piece ptp;
                     switch (apt.ResultPieceType)

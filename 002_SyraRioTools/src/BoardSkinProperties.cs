@@ -62,17 +62,17 @@ namespace SyraRio.Tools
 		
 		~BoardSkinProperties()
 		{
-			// The finalizer disposes without null checks. A highlight or king image that was never
-			// loaded makes it throw. The shared "all" highlight bitmap is disposed twice.
-			f_imHighlitedCell_White.Dispose();     f_imHighlitedCell_Black.Dispose();
+			// An image that was never loaded is skipped. The shared "all" highlight bitmap is
+			// disposed twice, which Dispose allows.
+			if (f_imHighlitedCell_White != null) f_imHighlitedCell_White.Dispose();     if (f_imHighlitedCell_Black != null) f_imHighlitedCell_Black.Dispose();
 
-			imWhiteCell.Dispose();
-			imBlackCell.Dispose();
-			imAllCells.Dispose();
-			imBorder.Dispose();
-			imSelectedCell.Dispose();
-            attackedKingBlack.Dispose();
-            attackedKingWhite.Dispose();
+			if (imWhiteCell != null) imWhiteCell.Dispose();
+			if (imBlackCell != null) imBlackCell.Dispose();
+			if (imAllCells != null) imAllCells.Dispose();
+			if (imBorder != null) imBorder.Dispose();
+			if (imSelectedCell != null) imSelectedCell.Dispose();
+            if (attackedKingBlack != null) attackedKingBlack.Dispose();
+            if (attackedKingWhite != null) attackedKingWhite.Dispose();
             foreach (Image ima in blackPieceImages)
             {
                 if (ima != null) ima.Dispose();
@@ -127,11 +127,9 @@ namespace SyraRio.Tools
 
 			XmlNode chessCells = _startingNode.SelectSingleNode("s:chessCells",skinParser.nsmgr);
 			xVal = chessCells.Attributes.GetNamedItem("cellWidth").Value;
-			// Widths pass through Convert.ToByte, so values above 255 throw OverflowException even
-			// though the fields are int.
-			cellWidth = Convert.ToByte( xVal );
+			cellWidth = Convert.ToInt32( xVal );
 			xVal = chessCells.Attributes.GetNamedItem("cellHeight").Value;
-			cellHeight = Convert.ToByte( xVal );
+			cellHeight = Convert.ToInt32( xVal );
 		}
 		
 		/// <summary>
@@ -273,6 +271,7 @@ namespace SyraRio.Tools
 			
 			// imAllCells keeps the combined image itself, either loaded from file or drawn above.
 			imAllCells = borderCells;
+			border.Dispose();
 		}
 
 		

@@ -178,8 +178,14 @@ namespace SyraRio.Tools
 				XmlReader reader = XmlReader.Create(openGameDialog.FileName, settings);
 				//--- first we read and validate the document
 				//	  to assure that reading surely going to be successful
-				while (reader.Read()) { }
-				reader.Close();
+				try
+				{
+					while (reader.Read()) { }
+				}
+				finally
+				{
+					reader.Close();
+				}
 				#endregion
 
 				//---
@@ -303,6 +309,8 @@ namespace SyraRio.Tools
 							nodeTransformation.SetAttribute("from", fromNotation);
 							s = CellPointToNotation(thisAction.To);
 							nodeTransformation.SetAttribute("to", s);
+							if (thisAction.CapturedPiece != PieceType.None)
+								nodeTransformation.SetAttribute("captured", thisAction.CapturedPiece.ToString());
 							break;
 					   }
 						case MoveActionTypes.Castle:
@@ -407,7 +415,13 @@ namespace SyraRio.Tools
 
 								// A transformation has the move's attributes, its piece being the one the pawn becomes.
 								if (reader.Name == "transformation")
-									moveAction = new ActionPawnTransformation(pieceType, cpFrom, cpTo);
+								{
+									ActionPawnTransformation thisAction = new ActionPawnTransformation(pieceType, cpFrom, cpTo);
+									// A pawn that captured names the captured piece.
+									if (reader.GetAttribute("captured") != null)
+										thisAction.CapturedPiece = PieceTools.NameToPieceType(reader.GetAttribute("captured"));
+									moveAction = thisAction;
+								}
 								else
 								{
 									ActionMovePiece thisAction = new ActionMovePiece(pieceType, cpFrom, cpTo);

@@ -101,10 +101,12 @@ namespace SyraRio.Tools
           else
             description = notationOptions.CastleShort;
           break;
-        // The pawn's move is followed by the piece it becomes, as in "Ph7-h8Q".
+        // The pawn's move is followed by the piece it becomes, as in "Ph7-h8Q", or "Ph7xg8Q" when
+        // the pawn captures.
         case MoveActionTypes.PawnTransformation:
           ActionPawnTransformation apt = (ActionPawnTransformation)moveAction;
-          description = string.Format("{0}{1}-{2}{3}", notationOptions.Pawn, formatCellPoint(apt.From), formatCellPoint(apt.To), formatPieceName(apt.ResultPieceType));
+          description = string.Format("{0}{1}{4}{2}{3}", notationOptions.Pawn, formatCellPoint(apt.From), formatCellPoint(apt.To), formatPieceName(apt.ResultPieceType),
+            apt.CapturedPiece == PieceType.None ? "-" : notationOptions.Attack);
           break;
         case MoveActionTypes.Initializing:
           description = "sInitializing";

@@ -43,6 +43,9 @@ namespace SyraRio.Tools
                 // Null is ignored, so the current history stays assigned.
                 if (value != null)
                 {
+                    // The previous history no longer changes this list.
+                    if (gameHistory != null)
+                        gameHistory.ListChanged -= new ListChangedEventHandler(gameHistory_ListChanged);
                     gameHistory = value;
                     // The handler is removed before it is added again, so assigning the same
                     // history twice does not make it handle each event twice.
@@ -917,6 +920,8 @@ namespace SyraRio.Tools
 				{
 					components.Dispose();
 				}
+				if (gameHistory != null)
+					gameHistory.ListChanged -= new ListChangedEventHandler(gameHistory_ListChanged);
 			}
 			base.Dispose( disposing );
 		}

@@ -100,15 +100,17 @@ namespace SyraRio.Tools
 		}
 		/// <summary>
 		/// Every image field must have been set before this runs, because only the piece arrays are
-		/// checked for null.
+		/// checked for null. Images still shared with the board, as fillFrom took them, are left
+		/// for the board to dispose.
 		/// </summary>
 		~ReserveSkinProperties()
 		{
-			_imWhiteCell.Dispose();
-			_imBlackCell.Dispose();
-			_imSelectedCell.Dispose();
-			f_imHighlitedCell_White.Dispose();
-			f_imHighlitedCell_Black.Dispose();
+			BoardSkinProperties board = skinParser.Board;
+			if (_imWhiteCell != board.imWhiteCell) _imWhiteCell.Dispose();
+			if (_imBlackCell != board.imBlackCell) _imBlackCell.Dispose();
+			if (_imSelectedCell != board.imSelectedCell) _imSelectedCell.Dispose();
+			if (f_imHighlitedCell_White != board.imHighlitedCell(PieceColor.White)) f_imHighlitedCell_White.Dispose();
+			if (f_imHighlitedCell_Black != board.imHighlitedCell(PieceColor.Black)) f_imHighlitedCell_Black.Dispose();
 
 			_imBorder_Horizontal.Dispose();
 			_imBorder_Vertical.Dispose();
@@ -167,17 +169,17 @@ namespace SyraRio.Tools
 		#endregion
 
 		/// <summary>
-		/// Convert.ToByte limits both sizes to 0..255 and throws on larger or non-numeric values; a
-		/// missing attribute throws on the null result of GetNamedItem.
+		/// A non-numeric size throws, and a missing attribute throws on the null result of
+		/// GetNamedItem.
 		/// </summary>
 		public void parseReserveParameters()
 		{
 			string sValue;
 			XmlNode node = _reserveNode.SelectSingleNode("s:cells", skinParser.nsmgr);
 			sValue = node.Attributes.GetNamedItem("cellWidth").Value;
-			_cellWidth = Convert.ToByte(sValue);
+			_cellWidth = Convert.ToInt32(sValue);
 			sValue = node.Attributes.GetNamedItem("cellHeight").Value;
-			_cellHeight = Convert.ToByte(sValue);
+			_cellHeight = Convert.ToInt32(sValue);
 		}
 
 		/// <summary>
@@ -248,7 +250,7 @@ namespace SyraRio.Tools
 			{
 				if (!OF.vertical)
 					_imAllCells_Vertical = rotateImage(_imAllCells_Horizontal);
-				else
+				else if (!OF.horizontal)
 					_imAllCells_Horizontal = rotateImage(_imAllCells_Vertical);
 			}
 			if (!OF.vertical && !OF.horizontal)
@@ -324,6 +326,8 @@ namespace SyraRio.Tools
 			{
 				Image im = imageArray[i];
 				if (im != null) imageArray[i] = alignImage(im);
+				// The replaced image is this object's own copy from fillFrom.
+				if (im != null && imageArray[i] != im) im.Dispose();
 			}
 		}
 		private Image alignImage(Image im)

@@ -237,11 +237,14 @@ namespace SyraRio.Tools{
 			
 			f_curOverPiece =Cursors.Hand;
 			// The embedded cursor resource is the base value, and a skin file of the same name
-			// overrides it. The try swallows a missing file (fullPath throws), leaving the
-			// embedded cursor in place. The assignments above it are always overwritten.
+			// overrides it, the embedded one being released. The try swallows a missing file
+			// (fullPath throws), leaving the embedded cursor in place. The assignments above it
+			// are always overwritten.
 			f_curOverPiece = new Cursor(this.GetType() , "overPiece.cur");
 			try{
-				f_curOverPiece = new Cursor(fullPath("overPiece.cur"));
+				Cursor skinCursor = new Cursor(fullPath("overPiece.cur"));
+				f_curOverPiece.Dispose();
+				f_curOverPiece = skinCursor;
 			}catch{
 				
 			}
@@ -249,7 +252,9 @@ namespace SyraRio.Tools{
 			
 			f_curHandedPiece = new Cursor(this.GetType() , "handedPiece.cur");
 			try{
-			    f_curHandedPiece = new Cursor(fullPath("handedPiece.cur"));
+			    Cursor skinCursor = new Cursor(fullPath("handedPiece.cur"));
+			    f_curHandedPiece.Dispose();
+			    f_curHandedPiece = skinCursor;
 			}catch{
 				
 			}
@@ -262,10 +267,10 @@ namespace SyraRio.Tools{
 		
 		~SkinParser()
 		{
-			// The finalizer runs on the finalizer thread and disposes both cursors even if Dispose
-			// was already called.
-			f_curOverPiece.Dispose();
-			f_curHandedPiece.Dispose();
+			// The finalizer runs on the finalizer thread; a cursor the constructor never reached is
+			// skipped.
+			if (f_curOverPiece != null) f_curOverPiece.Dispose();
+			if (f_curHandedPiece != null) f_curHandedPiece.Dispose();
 		}
 		
 		public ArrayList getSkinLists(){
@@ -290,10 +295,11 @@ namespace SyraRio.Tools{
 		public void loadFile(string fnSkin){
 			// The reader validates against the loaded schema. ValidationCallBack is empty, so
 			// schema violations are reported to it and then ignored rather than thrown.
-			XmlReader xmReader = XmlReader.Create(fnSkin, readerSettings);
-			
-			this.oDoc = new XmlDocument();
-			this.oDoc.Load(xmReader);
+			using (XmlReader xmReader = XmlReader.Create(fnSkin, readerSettings))
+			{
+				this.oDoc = new XmlDocument();
+				this.oDoc.Load(xmReader);
+			}
 			
 			nsmgr = new XmlNamespaceManager(oDoc.NameTable);
 			// The "s" prefix maps to the skin namespace from settings. The prefix in the document
@@ -367,6 +373,11 @@ namespace SyraRio.Tools{
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (f_curOverPiece != null) f_curOverPiece.Dispose();
+                if (f_curHandedPiece != null) f_curHandedPiece.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -139,10 +139,9 @@ namespace SyraRio.VisualElements
 
 			public void Board_MouseDown(object sender, MouseEventArgs e)
 			{
-				// Takes only the primary button, which is the right physical button when the user
+				// Takes only the primary button; Windows already reports it as Left when the user
 				// has swapped mouse buttons.
-				if (((!SystemInformation.MouseButtonsSwapped) && (e.Button == MouseButtons.Left))
-					|| ((SystemInformation.MouseButtonsSwapped) && (e.Button == MouseButtons.Right)))
+				if (e.Button == MouseButtons.Left)
 				{
 					bool bSelected = false;
 
@@ -407,7 +406,9 @@ namespace SyraRio.VisualElements
 				context = BufferedGraphicsManager.Current;
 				Rectangle sizeBounds = new Rectangle(0, 0, boardWidth, boardHeight);
 			
-				bufferedGraphics = context.Allocate(this.CreateGraphics(), sizeBounds);
+				if (bufferedGraphics != null) bufferedGraphics.Dispose();
+				using (Graphics targetGraphics = this.CreateGraphics())
+					bufferedGraphics = context.Allocate(targetGraphics, sizeBounds);
 			}
 			else
 			{
@@ -440,11 +441,14 @@ namespace SyraRio.VisualElements
 				Rectangle sizeBounds = new Rectangle(0, 0, boardWidth, boardHeight);
 			
 				// A new buffer is allocated on every skin change because its size follows the
-				// border image.
-				bufferedGraphics = context.Allocate(this.CreateGraphics(), sizeBounds);
+				// border image; the previous buffer and background are released.
+				if (bufferedGraphics != null) bufferedGraphics.Dispose();
+				using (Graphics targetGraphics = this.CreateGraphics())
+					bufferedGraphics = context.Allocate(targetGraphics, sizeBounds);
 
 				// The border and cells are composed once into a cached background, so later
 				// repaints copy from this image instead of redrawing both.
+				if (imEmptyBoard != null) imEmptyBoard.Dispose();
 				imEmptyBoard = new Bitmap(boardWidth, boardHeight);
 				Graphics g = Graphics.FromImage(imEmptyBoard);
 
@@ -456,6 +460,7 @@ namespace SyraRio.VisualElements
 				g.DrawImage(imBorder_, 0, 0);
 				g.DrawImage(imAllCells_, allCellsShiftLeft, allCellsShiftTop);
 				g.Dispose();
+				if (imBorder_ != bsp.imBorder) imBorder_.Dispose();
 
 				imSelectedCell = bsp.imSelectedCell;
 
@@ -854,6 +859,11 @@ namespace SyraRio.VisualElements
 			if( disposing && (components != null) )
 			{
 				components.Dispose();
+			}
+			if( disposing )
+			{
+				if (bufferedGraphics != null) bufferedGraphics.Dispose();
+				if (imEmptyBoard != null) imEmptyBoard.Dispose();
 			}
 			base.Dispose( disposing );
 		}

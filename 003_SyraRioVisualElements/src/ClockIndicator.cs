@@ -56,6 +56,10 @@ namespace SyraRio.VisualElements
             {
                 components.Dispose();
             }
+            if (disposing && (bufferedGraphics != null))
+            {
+                bufferedGraphics.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -197,7 +201,8 @@ namespace SyraRio.VisualElements
             context = BufferedGraphicsManager.Current;
             Rectangle out_rect = new Rectangle(0, 0, this.Width, this.Height);
             // The buffer is sized to the background once here; later resizing is not reflected.
-            bufferedGraphics = context.Allocate(this.CreateGraphics(), out_rect);
+            using (Graphics targetGraphics = this.CreateGraphics())
+                bufferedGraphics = context.Allocate(targetGraphics, out_rect);
             bufferedGraphics.Graphics.DrawImage(imBackGround, srcRect, srcRect, GraphicsUnit.Pixel);
         }
 

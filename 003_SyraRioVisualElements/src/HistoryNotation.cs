@@ -46,6 +46,9 @@ namespace SyraRio.VisualElements
             {
                 if (value != null)
                 {
+                    // The previous helper no longer rebinds this control.
+                    if (this.notationHelper != null)
+                        this.notationHelper.ListChanged -= new ListChangedEventHandler(notationHelper_ListChanged);
                     // The value must be a NotationHelper; any other type throws
                     // InvalidCastException here.
                     this.notationHelper = (NotationHelper)value;
@@ -333,8 +336,8 @@ namespace SyraRio.VisualElements
                 {
                     case Keys.Up:
                         e.Handled = true;
-                        // Up from the first row can go to zero or below; SetPosition does not
-                        // clamp negatives and PositionToPoint sends them to the first cell.
+                        // Up from the first row can go to zero or below; SetPosition raises that
+                        // to the first position.
                         --newPosition; --newPosition; // two moves per line
                         moved = true;
                         break;
@@ -364,8 +367,8 @@ namespace SyraRio.VisualElements
         }
 
         /// <summary>
-        /// Upper bound is two plies per move pair; there is no lower bound, so a negative value is
-        /// stored as is and maps to the first cell.
+        /// Upper bound is two plies per move pair; the lower bound is position 1, the start of the
+        /// game.
         /// </summary>
         private void SetPosition(int newPosition)
         {
@@ -374,6 +377,10 @@ namespace SyraRio.VisualElements
             if (newPosition > notationHelper.Count * 2)
             {
                 newPosition = notationHelper.Count * 2;
+            }
+            if (newPosition < 1)
+            {
+                newPosition = 1;
             }
 
             // Setting the same position again neither reselects a cell nor raises PositionChanged,

@@ -65,6 +65,8 @@ namespace SyraRio.VisualElements
                     base.gameState = value;
                     if (base.gameState.board != null) 
                     {
+                        // The previous board no longer repaints this control.
+                        if (mainBoardState != null) mainBoardState.StateChangedEvent -= MainBoard_StateChange;
                         mainBoardState = base.gameState.board;
                         base.boardState = mainBoardState;
 
@@ -133,6 +135,7 @@ namespace SyraRio.VisualElements
 
 
                 Image imAllCellsInternal = bp.imAllCells;
+                if (imEmptyBoard != null) imEmptyBoard.Dispose();
                 imEmptyBoard = new Bitmap(imBorderInternal);
                 Graphics gt = Graphics.FromImage(imEmptyBoard);
 
@@ -140,6 +143,8 @@ namespace SyraRio.VisualElements
                 gt.DrawImage(imAllCellsInternal, allCellsShiftLeft, allCellsShiftTop);
 
                 gt.Dispose();
+                // A turned border is this call's own copy.
+                if (imBorderInternal != bp.imBorder) imBorderInternal.Dispose();
             }
         }
         /// <summary>
@@ -185,11 +190,11 @@ namespace SyraRio.VisualElements
         {
             bool ok = false;
             Point pt = PointToClient(new Point(e.X, e.Y));
-            if (IsInCell(pt))
+            // A drag carrying anything but a DraggedPiece, such as a file from another program,
+            // is refused.
+            if (IsInCell(pt) && e.Data.GetDataPresent(typeof(DraggedPiece)))
             {
                 CellPoint mb_point = CellCoords(pt);
-                // The drag data is expected to hold a DraggedPiece; a drag carrying anything else
-                // yields null and fails on the next line.
                 DraggedPiece dr_piece = (DraggedPiece)e.Data.GetData(typeof(DraggedPiece));
                 bool isPieceAlreadyOnTheBoard = false;
                 // A main-board piece dragged while a reserve take-out is in progress is checked
@@ -420,10 +425,9 @@ namespace SyraRio.VisualElements
             #region MOUSE HANDLING
             public void MainBoard_MouseDown(object sender, MouseEventArgs e)
             {
-                // Works with the primary button, including when the left and right buttons are
-                // swapped.
-                if ((!SystemInformation.MouseButtonsSwapped && e.Button == MouseButtons.Left) ||
-                    (SystemInformation.MouseButtonsSwapped && e.Button == MouseButtons.Right))
+                // Works with the primary button, which is reported as Left also when the left and
+                // right buttons are swapped.
+                if (e.Button == MouseButtons.Left)
                 {
                     bool curOverPiece = false;
                     mainBoard.Focus();
@@ -458,8 +462,7 @@ namespace SyraRio.VisualElements
 
             public void MainBoard_MouseUp(object sender, MouseEventArgs e)
             {
-                if ((!SystemInformation.MouseButtonsSwapped && e.Button == MouseButtons.Left) ||
-                    (SystemInformation.MouseButtonsSwapped && e.Button == MouseButtons.Right))
+                if (e.Button == MouseButtons.Left)
                 {
                     mainBoard.Cursor = Cursors.Default;
                 }

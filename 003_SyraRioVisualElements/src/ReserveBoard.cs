@@ -236,8 +236,11 @@ namespace SyraRio.VisualElements {
 				context = BufferedGraphicsManager.Current;
 				Rectangle targetRect = new Rectangle(0,0,boardWidth,boardHeight);
 				// The buffer is reallocated to match the board size, which can change with the
-				// skin or orientation.
-				bufferedGraphics = context.Allocate(this.CreateGraphics(),targetRect);
+				// skin or orientation; the previous buffer and background are released.
+				if(bufferedGraphics!=null) bufferedGraphics.Dispose();
+				using(Graphics targetGraphics = this.CreateGraphics())
+					bufferedGraphics = context.Allocate(targetGraphics,targetRect);
+				if(imEmptyBoard!=null) imEmptyBoard.Dispose();
 				imEmptyBoard = new Bitmap(boardWidth,boardHeight);
 				Graphics g =  Graphics.FromImage(imEmptyBoard);
 				g.DrawImage(b,0,0);
@@ -249,7 +252,9 @@ namespace SyraRio.VisualElements {
 			} else {
 				context = BufferedGraphicsManager.Current;
 				Rectangle targetRect = new Rectangle(0,0,boardWidth,boardHeight);
-				bufferedGraphics = context.Allocate(this.CreateGraphics(),targetRect);
+				if(bufferedGraphics!=null) bufferedGraphics.Dispose();
+				using(Graphics targetGraphics = this.CreateGraphics())
+					bufferedGraphics = context.Allocate(targetGraphics,targetRect);
 			}
 			Width = boardWidth;
 			Height = boardHeight;
@@ -348,11 +353,11 @@ namespace SyraRio.VisualElements {
 			bool permitDroppingHere = false;
 			DraggedPiece dp = (DraggedPiece) e.Data.GetData(typeof(DraggedPiece));
 			// A piece may be dropped here only if it came from this reserve's own side. Pieces
-			// from the board or from the other reserve are refused.
+			// from the board or from the other reserve, and drags that carry no piece, are refused.
 			sourcePieceType permitedSource = sourcePieceType.pieceTakenByWhite;
 			if(opponentColor == PieceColor.Black)
 				permitedSource = sourcePieceType.pieceTakenByBlack;
-			if(dp.source == permitedSource){
+			if(dp != null && dp.source == permitedSource){
 				Point fromClient = this.PointToClient(new Point(e.X,e.Y));
 				if(IsInCell(fromClient)){
 					CellPoint dragOver = CellCoords(fromClient);
@@ -483,10 +488,9 @@ namespace SyraRio.VisualElements {
 				this.reserve = reserve;
 			}
 			public void PieceReserve_MouseDown(object sender,MouseEventArgs e){
-				// The primary button is taken as left, or right when the system has the mouse
+				// The primary button is reported as left, also when the system has the mouse
 				// buttons swapped.
-				if( (!SystemInformation.MouseButtonsSwapped && e.Button == MouseButtons.Left) ||
-					( SystemInformation.MouseButtonsSwapped && e.Button == MouseButtons.Right)){
+				if(e.Button == MouseButtons.Left){
 					bool pieceTakenFromCell = false;
 					reserve.Focus();
 					if(reserve.f_Opened){
@@ -527,8 +531,7 @@ namespace SyraRio.VisualElements {
 				}
 			}
 			public void PieceReserve_MouseUp(object sender, MouseEventArgs e){
-				if( (!SystemInformation.MouseButtonsSwapped && e.Button == MouseButtons.Left) ||
-					( SystemInformation.MouseButtonsSwapped && e.Button == MouseButtons.Right)){
+				if(e.Button == MouseButtons.Left){
 					reserve.Cursor = Cursors.Default;
 				}
 			}

@@ -84,6 +84,40 @@ namespace SyraRio.Tests
         }
 
         [Fact]
+        public void PawnCapturingOntoTheLastRowIsPromotedAndTakenBack()
+        {
+            JoinedGame g = new JoinedGame();
+            g.State.PawnTransforming += delegate(object s, PawnTransformingEventsArgs e) { e.SelectedPiece = PieceType.Knight; };
+            g.Drop(PieceType.King, "e1");
+            g.Drop(PieceType.Pawn, "h4");
+            g.Finish();
+            g.Drop(PieceType.King, "e8");
+            g.Drop(PieceType.Rook, "g8");
+            g.Finish();
+            g.Move("h4", "h5");
+            g.Move("e8", "d8");
+            g.Move("h5", "h6");
+            g.Move("d8", "e8");
+            g.Move("h6", "h7");
+            g.Move("e8", "d8");
+            string beforeCapture = g.Snapshot();
+
+            g.Move("h7", "g8");
+
+            Assert.IsType<ActionPawnTransformation>(g.Action(9));
+            Assert.Equal(PieceType.Knight, g.At("g8").pieceType);
+            Assert.Equal(PieceColor.White, g.At("g8").color);
+            Assert.Null(g.At("h7"));
+            Assert.Equal(PieceColor.Black, g.State.MoveOf);
+            Assert.Equal("Ph7xg8N", g.Notation[5].WhiteMove);
+
+            Assert.True(g.History.MovePrevious());
+            Assert.Equal(beforeCapture, g.Snapshot());
+            Assert.True(g.History.MoveNext());
+            Assert.Equal(PieceType.Knight, g.At("g8").pieceType);
+        }
+
+        [Fact]
         public void CheckIsDetectedAndCleared()
         {
             JoinedGame g = new JoinedGame();
@@ -120,6 +154,7 @@ namespace SyraRio.Tests
             Assert.True(g.History.MovePrevious());
             Assert.Equal(beforeCastle, g.Snapshot());
             Assert.Equal(PieceColor.White, g.State.MoveOf);
+            Assert.True(g.At("e1").canAccess(g.State.board, JoinedGame.Cell("g1")));
 
             Assert.True(g.History.MoveNext());
             Assert.Equal(end, g.Snapshot());
@@ -179,6 +214,14 @@ namespace SyraRio.Tests
 
             g.Drop(PieceType.King, "e1");
             Assert.False(white.findPiece(PieceType.Queen).canPlace(board, JoinedGame.Cell("e1")));
+
+            // Inverting the reserve's cell colours swaps the bishops back onto their colours and
+            // tells the reserve's listeners.
+            BoardStateChangeTypes last = BoardStateChangeTypes.ClearBoard;
+            white.StateChangedEvent += delegate(object s, BoardStateChangedEventArgs e) { last = e.changeType; };
+            white.isColorInversed = true;
+            Assert.Equal(BoardStateChangeTypes.AllUpdated, last);
+            Assert.Equal(PieceColor.White, white.colorOfCell(white.findPiece(PieceType.BishopWhite).Coords));
         }
 
         [Fact]

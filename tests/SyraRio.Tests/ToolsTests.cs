@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Schema;
@@ -38,6 +39,63 @@ namespace SyraRio.Tests
             foreach (Reserve reserve in new Reserve[] { state.reserveWhite, state.reserveBlack })
                 foreach (Piece piece in reserve.aPieces)
                     Assert.NotNull(skin.Board.getPieceImage(piece));
+        }
+
+        [Fact]
+        public void SkinPartsUseTheGivenImagesAndReleaseOnlyTheirOwn()
+        {
+            SkinParser skin = new SkinParser();
+            XmlNode board = skin.oDoc.SelectSingleNode("/s:skin/s:board", skin.nsmgr);
+            foreach (XmlNode cell in board.SelectNodes("s:highlightedCell", skin.nsmgr))
+                board.RemoveChild(cell);
+            XmlNode cells = skin.oDoc.SelectSingleNode("/s:skin/s:reserve/s:cells", skin.nsmgr);
+            cells.InnerXml = string.Format("<all xmlns='{0}' orientation='horizontal' src='cells.png'/>" +
+                "<all xmlns='{0}' orientation='vertical' src='border.png'/>", cells.NamespaceURI);
+
+            // The horizontal strip is the one given (320 wide), not the vertical one (340) turned.
+            Assert.Equal(320, ReadSkinPartsAgain(skin));
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            // A board without highlighted cells and a reserve filled from the skin's board are
+            // collected, and the images the reserve shared with that board are still whole.
+            Assert.Equal(40, skin.Board.imSelectedCell.Width);
+            Assert.Equal(40, skin.Board.imHighlitedCell(PieceColor.White).Width);
+        }
+
+        /// <summary>
+        /// Reads the board and the reserve of the skin's document as the parser does, and lets
+        /// both go.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static int ReadSkinPartsAgain(SkinParser skin)
+        {
+            BoardSkinProperties board = new BoardSkinProperties(skin);
+            board.startingNode = skin.oDoc.SelectSingleNode("/s:skin/s:board", skin.nsmgr);
+            typeof(BoardSkinProperties).GetMethod("parseBorderParameters", Private).Invoke(board, null);
+            typeof(BoardSkinProperties).GetMethod("parseBorderImages", Private).Invoke(board, null);
+            ReserveSkinProperties reserve = new ReserveSkinProperties(skin);
+            reserve.ReserveNode = skin.oDoc.SelectSingleNode("/s:skin/s:reserve", skin.nsmgr);
+            typeof(ReserveSkinProperties).GetMethod("fillFrom", Private).Invoke(reserve, new object[] { skin.Board });
+            reserve.parseReserveParameters();
+            reserve.parseReserveImages();
+            return reserve.imAllCells(ReserveOrientation.Horizontal).Width;
+        }
+
+        [Fact]
+        public void NotationFollowsOnlyTheHistoryItIsGiven()
+        {
+            JoinedGame g = new JoinedGame();
+            JoinedGame other = new JoinedGame();
+            g.Notation.GameHistory = other.History;
+
+            g.Drop(PieceType.King, "e1");
+            g.Finish();
+            Assert.Equal(1, g.Notation.Count);
+
+            other.Drop(PieceType.King, "e1");
+            other.Finish();
+            Assert.Equal("Ke1", g.Notation[1].WhiteMove);
         }
 
         [Fact]

@@ -142,6 +142,22 @@ namespace SyraRio.Tests
         }
 
         [Fact]
+        public void DragOfOtherDataIsRefusedByTheBoardAndTheReserve()
+        {
+            foreach (string name in new string[] { "mainBoard", "reserveBoardWhite" })
+            {
+                Control target = Field<Control>(form, name);
+                Point screen = target.PointToScreen(new Point(30, 30));
+                DragEventArgs e = new DragEventArgs(new DataObject(DataFormats.Text, "e2-e4"), 0, screen.X, screen.Y,
+                    DragDropEffects.Move, DragDropEffects.Move);
+
+                Raise(target, "OnDragOver", e);
+
+                Assert.Equal(DragDropEffects.None, e.Effect);
+            }
+        }
+
+        [Fact]
         public void ClockButtonIsRefusedWithoutADrop()
         {
             PressClock(PieceColor.White);
