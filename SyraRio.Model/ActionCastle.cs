@@ -46,21 +46,18 @@ namespace SyraRio.Model
         /// </summary>
         public ActionCastle(bool isLong, CastleStatusManager castleManager)
         {
-        
-            const bool LongCastle = true;
-
             actionType = MoveActionTypes.Castle;
             this.isLong = isLong;
 
             kingFrom = castleManager.PlaceOfKing;
 
-            if (isLong==false) 
+            if (!isLong)
             {
                 kingTo = castleManager.TargetPointOfKingShort;
                 rookFrom = castleManager.PlaceOfShortRook;
                 rookTo = castleManager.TargetPointOfRookShort;
             }
-            else if (isLong == LongCastle)
+            else
             {
                 kingTo = castleManager.TargetPointOfKingLong;
                 rookFrom = castleManager.PlaceOfLongRook;
@@ -72,7 +69,7 @@ namespace SyraRio.Model
         {
             // Castling notation uses zeros: 0-0 short, 0-0-0 long.
             string side = "0-0";
-            if (isLong == true)
+            if (isLong)
                 side = "0-0-0";
 
             return string.Format("{0}:{2} Castle {1}", moveOf, side, TimeToString());

@@ -60,7 +60,7 @@ namespace SyraRio.Model
         /// </summary>
         public IEnumerator GetEnumerator()
         {
-            return (IEnumerator)parachutedPieces.GetEnumerator();
+            return parachutedPieces.GetEnumerator();
         }
 
         public override string ToString()

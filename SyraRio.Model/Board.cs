@@ -350,7 +350,7 @@ namespace SyraRio.Model
 
             Piece p;
             // Pawns fill row 0; the pieces go on row 1 from column 0 to 7.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < dimX; i++)
             {
                 p = new Pieces.Pawn();
                 p.color = this.f_opponentColor;
@@ -662,7 +662,7 @@ namespace SyraRio.Model
         }
         public void setBishopsOnTheirColor()
         {
-            Piece preferBishop = null;
+            Piece blackBishop = null;
             Piece whiteBishop = null;
             foreach (Piece p in this.aPieces)
             {
@@ -671,24 +671,24 @@ namespace SyraRio.Model
                     whiteBishop = p;
                 }
                 else if (p.pieceType == PieceType.BishopBlack)
-                    preferBishop = p;
+                    blackBishop = p;
             }
             // Two bishops are swapped only when both stand on the wrong colour. A single bishop is
             // moved to (2,1) or (5,1), or failing that to any cell of its colour.
-            if ((preferBishop != null) && (whiteBishop != null))
+            if ((blackBishop != null) && (whiteBishop != null))
             {
-                if ((colorOfCell(preferBishop.Coords) != PieceColor.Black) &&
+                if ((colorOfCell(blackBishop.Coords) != PieceColor.Black) &&
                     (colorOfCell(whiteBishop.Coords) != PieceColor.White))
                 {
-                    interchangePieces(preferBishop, whiteBishop);
+                    interchangePieces(blackBishop, whiteBishop);
                 }
             }
             else
             {
                 Piece solitary = null;
-                if (preferBishop != null)
+                if (blackBishop != null)
                 {
-                    solitary = preferBishop;
+                    solitary = blackBishop;
                 }
                 else
                 {

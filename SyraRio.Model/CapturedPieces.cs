@@ -69,7 +69,7 @@ namespace SyraRio.Model
         {
           
             // The color is the owner of the captured piece, chosen the same way Add stores it.
-            Dictionary<PieceType, List<Piece>> colectionByColor = getCapturedDictianary(opponentColor);
+            Dictionary<PieceType, List<Piece>> colectionByColor = getCapturedDictionary(opponentColor);
             List<Piece> lstOfPieces = colectionByColor[pieceType];
             // Takes the earliest captured piece of that type. The type must have been captured
             // before and its list must not be empty, or this throws.
@@ -84,7 +84,7 @@ namespace SyraRio.Model
             capturedWhite.Clear();
         }
 
-        private Dictionary<PieceType, List<Piece>> getCapturedDictianary(PieceColor opponentColor)
+        private Dictionary<PieceType, List<Piece>> getCapturedDictionary(PieceColor opponentColor)
         {
             // Every color except Black maps to the white collection.
             if (opponentColor == PieceColor.Black)

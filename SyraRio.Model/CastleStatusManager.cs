@@ -11,10 +11,10 @@ namespace SyraRio.Model
     public class CastleStatusManager
     {
         /// <summary>
-        /// Despite its name, this holds the colour whose king and rooks are tracked, as passed to
-        /// the constructor; the home squares are chosen from it.
+        /// The colour whose king and rooks are tracked, as passed to the constructor; the home
+        /// squares are chosen from it.
         /// </summary>
-        private PieceColor opponentColor;
+        private PieceColor sideOf;
         /// <summary>
         /// Cleared when the king is placed off its home square or leaves it; while false,
         /// placements and king departures are ignored and both castle properties return false.
@@ -179,11 +179,11 @@ namespace SyraRio.Model
         /// <param name="sideOf">The owner of king and rooks</param>
         public CastleStatusManager(PieceColor sideOf)
         {
-            this.opponentColor = sideOf;
+            this.sideOf = sideOf;
 
             // Home squares must be set before Reset, because later tracing compares coordinates
             // against them.
-            DetermineFittingPlaces(this.opponentColor);
+            DetermineFittingPlaces(this.sideOf);
             Reset();
         }
 
@@ -362,7 +362,7 @@ namespace SyraRio.Model
                         {
                             this.isKingLeavePlace = true;
                             this.isCastleMayBeInFuture = false;
-                            // The counter is stored so that TracePieceIsTaken back can undo
+                            // The counter is stored so that TracePieceTakingBack can undo
                             // exactly this departure and no later one.
                             this.moveIndexKingLeavePlace = moveCounter;
                             OnStatusChanged();

@@ -12,14 +12,14 @@ namespace SyraRio.Model
 	/// http://www.thinkage.ca/english/gcos/expl/c/lib/timer.html
 	/// Вывод:
 	///     Если необходимо регулярно 'тикать' при событии из параллельного потока,
-	/// то нужно использовать класс jSystem.Timers.Timer.
+	/// то нужно использовать класс System.Timers.Timer.
 	/// Потоки таймера выбираются из пула потоков, при этом потоки в пуле
 	/// повторно используются.
-	/// jSystem.Threading.Timer использует память более эффективно, но напрямую не
+	/// System.Threading.Timer использует память более эффективно, но напрямую не
 	/// интегрируется с сервером очереди событий.
 	/// Пример использования в связке с Stopwatch:
 	/// http://www.switchonthecode.com/tutorials/csharp-tutorial-simple-threaded-continuous-timer-class
-	///     В нашем случае подходит jSystem.Timers.Timer т.к.
+	///     В нашем случае подходит System.Timers.Timer т.к.
 	/// отсчет идет с опережением а важной является непрерывность счета.
 	/// </summary>
 	class ChessClocksTimer

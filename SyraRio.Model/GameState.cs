@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using SyraRio.Model.Pieces;
-using SyraRio.Model;
 using SyraRio.Common;
 
 
@@ -200,7 +199,7 @@ namespace SyraRio.Model
         public delegate void MoveActionArisingEventHandler(
             object sender, MoveActionArisenEventArgs e);
 
-        #region PawnTransfo
+        #region PawnTransforming
         [Category("SyraRio"), Browsable(true)]
         public event PawnTransformingEventHandler PawnTransforming;
         public delegate void PawnTransformingEventHandler(
@@ -385,8 +384,8 @@ namespace SyraRio.Model
                             if ((deltaInX != 0) && (deltaInX != 1) && (deltaInX != -1))
                             {
                                 CastleStatusManager CastleStatus = getCastleManager(piece.color);
-                                CellPoint tRookLongCoords = CastleStatus.TargetPointOfRookLong,
-                                    rookLongCoords = CastleStatus.PlaceOfLongRook;
+                                CellPoint rookTo = CastleStatus.TargetPointOfRookLong,
+                                    rookFrom = CastleStatus.PlaceOfLongRook;
                                 if (targetPoint == CastleStatus.TargetPointOfKingLong)
                                 {
                                     doMoveOnly = false;
@@ -394,16 +393,15 @@ namespace SyraRio.Model
                                 else if (targetPoint == CastleStatus.TargetPointOfKingShort)
                                 {
                                     doMoveOnly = false;
-                                    tRookLongCoords = CastleStatus.TargetPointOfRookShort;
-                                    rookLongCoords = CastleStatus.PlaceOfShortRook;
+                                    rookTo = CastleStatus.TargetPointOfRookShort;
+                                    rookFrom = CastleStatus.PlaceOfShortRook;
                                 }
                                 // If the king jumps more than one file but hits neither castling
                                 // target, doMoveOnly stays true and the jump falls through to a
                                 // plain MovePiece.
                                 if (!doMoveOnly)
                                 {
-                                    CellPoint pointFrom1 = piece.Coords;
-                                    Castle(piece, targetPoint, pointFrom1, tRookLongCoords, rookLongCoords);
+                                    Castle(piece, targetPoint, piece.Coords, rookTo, rookFrom);
                                 }
                             }
                         }
@@ -548,7 +546,7 @@ namespace SyraRio.Model
 
                     ActionMovePiece apm = (ActionMovePiece)ma;
                     this.board.movePiece(apm.To, apm.From);
-                    csm.TracePieceTakingBack(this.board.PieceAt(apm.From), apm.From, status.Moves - 1); ;
+                    csm.TracePieceTakingBack(this.board.PieceAt(apm.From), apm.From, status.Moves - 1);
 
                     break;
 
@@ -594,9 +592,9 @@ namespace SyraRio.Model
 
                     // Undo of a capture relies on CapturedPieces holding a piece of this type and
                     // colour; the returned piece goes back onto the square it was taken on.
-                    Piece castledPiece = this.CapturedPieces.Remove(apa.CapturedPiece, capturedColor);
+                    Piece capturedPiece = this.CapturedPieces.Remove(apa.CapturedPiece, capturedColor);
 
-                    this.board.putPiece(castledPiece, apa.To);
+                    this.board.putPiece(capturedPiece, apa.To);
 
                     break;
                 case MoveActionTypes.Castle:
@@ -823,23 +821,21 @@ namespace SyraRio.Model
 
         public void OnFinishedTakingOutFromReserve()
         {
-            PieceColor cellColor = status.MoveOf;
+            PieceColor moveOf = status.MoveOf;
 
-            CastleStatusManager csm = this.getCastleManager(cellColor);
+            CastleStatusManager csm = this.getCastleManager(moveOf);
 
-            ActionParachutePieces apch = new ActionParachutePieces(cellColor);
+            ActionParachutePieces apch = new ActionParachutePieces(moveOf);
 
-            MoveAction ma = apch;
-
-            ma.MoveOf = cellColor;
-            ma.TotalElapsedTime = this.chessClocksTimer.TotalElapsed;
-            ma.TotalOfPlayer = this.chessClocksTimer.TotalOfPlayer(ma.MoveOf);
+            apch.MoveOf = moveOf;
+            apch.TotalElapsedTime = this.chessClocksTimer.TotalElapsed;
+            apch.TotalOfPlayer = this.chessClocksTimer.TotalOfPlayer(apch.MoveOf);
 
             // Reserve placement is collected after the fact: every piece of the mover that is not
             // frozen was put down during this turn, since FreezePieces ran when the reserve
             // placement began.
             foreach (Piece p in this.board.aPieces)
-                if (p.color == cellColor)
+                if (p.color == moveOf)
                     if (!p.IsFrozen)
                     {
                         csm.TracePieceIsPlaced(p, this.status.Moves);
@@ -857,7 +853,7 @@ namespace SyraRio.Model
             this.OnPropertyChanged("IsTakingOutFromReserveGoing");
 
 
-            var args = new MoveActionArisenEventArgs(ma);
+            var args = new MoveActionArisenEventArgs(apch);
 
             OnMoveActionArised(this, args);
             // Unlike MakeMove, status is checked before the counter and turn change here, and
@@ -871,9 +867,9 @@ namespace SyraRio.Model
 
         public void CancelTakinOutIntoReserve()
         {
-            PieceColor cellColor = this.status.MoveOf;
+            PieceColor moveOf = this.status.MoveOf;
             Reserve reserve = this.reserveWhite;
-            if (cellColor == PieceColor.Black)
+            if (moveOf == PieceColor.Black)
                 reserve = this.reserveBlack;
             // Pieces are gathered into a separate list first because removing them from the board
             // while enumerating aPieces would change the collection being walked.
@@ -882,7 +878,7 @@ namespace SyraRio.Model
             foreach (object pRef in this.board.aPieces)
             {
                 piece = (Piece)pRef;
-                if (piece.color == cellColor)
+                if (piece.color == moveOf)
                     if (!piece.IsFrozen)
                     {
                         notFrozened.Add(piece);
@@ -892,9 +888,8 @@ namespace SyraRio.Model
             // placement that was never committed as a move.
             foreach (Piece p in notFrozened)
             {
-                piece = p;
-                this.board.removePiece(piece);
-                reserve.putPieceInto(piece);
+                this.board.removePiece(p);
+                reserve.putPieceInto(p);
             }
 
             notFrozened.Clear();

@@ -69,10 +69,10 @@ namespace SyraRio.Model.Pieces
         {
             // White pawns advance towards row 0, so Y decreases by one per step; black pawns
             // advance with Y increasing.
-            int tmp = -1;
+            int direction = -1;
             if (f_color == PieceColor.Black)
-                tmp = 1;
-            return (tmp);
+                direction = 1;
+            return (direction);
         }
 
         /// <summary>
@@ -152,14 +152,14 @@ namespace SyraRio.Model.Pieces
             {
                 int dif = targetPoint.Y - f_Y;
 
-                int hod = getNecessaryDirection();
+                int direction = getNecessaryDirection();
 
-                if (dif == hod)
+                if (dif == direction)
                 {
                     // A forward step can never capture, so the target square must be empty.
                     can = !board.isCellOccupied(targetPoint);
                 }
-                else if (dif == 2 * hod)
+                else if (dif == 2 * direction)
                 {
                     if (isOnJumpedLine(board))
                     {
@@ -169,7 +169,7 @@ namespace SyraRio.Model.Pieces
                         {
                             // For a double step the square jumped over must be empty too; for
                             // example a white pawn at (3,6) moving to (3,4) needs (3,5) free.
-                            CellPoint jumpedCoords = new CellPoint(f_X, f_Y + hod);
+                            CellPoint jumpedCoords = new CellPoint(f_X, f_Y + direction);
 
                             can = !board.isCellOccupied(jumpedCoords);
                         }
@@ -199,9 +199,9 @@ namespace SyraRio.Model.Pieces
             // when an enemy piece stands there.
             if ((difX == -1) || (difX == 1))
             {
-                int hod = getNecessaryDirection();
+                int direction = getNecessaryDirection();
 
-                if (targetPoint.Y - f_Y == hod)
+                if (targetPoint.Y - f_Y == direction)
                     can = board.isCellOccupiedByEnemy(targetPoint, f_color);
             }
 
