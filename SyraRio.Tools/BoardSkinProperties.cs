@@ -50,9 +50,9 @@ namespace SyraRio.Tools
         #endregion
 		
         #region Construction\Destruction
-        public BoardSkinProperties(SkinParser skinPareser )
+        public BoardSkinProperties(SkinParser skinParser)
 		{
-			skinParser = skinPareser;
+			this.skinParser = skinParser;
 
 			// There are 7 slots indexed by the PieceType value. The skin's Bishop image goes to
 			// slot 6 (BishopWhite), and getPieceImage sends BishopBlack there too.
@@ -146,9 +146,9 @@ namespace SyraRio.Tools
 			imSrc = skinParser.getImageSrc("s:selectedCell" , _startingNode);
 			imSelectedCell = new Bitmap(imSrc, true);
 
-            XmlNodeList whiteCells = _startingNode.SelectNodes("s:highlightedCell", skinParser.nsmgr);
+            XmlNodeList highlightedCells = _startingNode.SelectNodes("s:highlightedCell", skinParser.nsmgr);
 
-            foreach (XmlNode node in whiteCells)
+            foreach (XmlNode node in highlightedCells)
             {
                 XmlNode attr = node.Attributes.GetNamedItem("cellColor");
                 string colorVal = "all";
@@ -336,7 +336,6 @@ namespace SyraRio.Tools
 				if(pt != PieceType.None)
 				{
 					imSrc = skinParser.getImageSrc("self::s:*", pieceN);
-					XmlNode srcNode = pieceN.Attributes.GetNamedItem("src");
                     if (imSrc != null)
                     {
                         Bitmap im = new Bitmap(imSrc, true);

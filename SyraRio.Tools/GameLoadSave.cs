@@ -47,7 +47,7 @@ namespace SyraRio.Tools
 
 		private string xmlnsGame;
 		private GameHistory gameHistory;
-		#region Configuration Proterties	------------------
+		#region Configuration Properties	------------------
 		[Category("SyraRio")]
 		[Description("Assign GameHistory for handling events of GameHistory")]
 		[Browsable(true)]
@@ -95,7 +95,7 @@ namespace SyraRio.Tools
 			{
             string fileName = saveGameDialog.FileName;
 
-            XmlDocument doc = SerialiazeAll();
+            XmlDocument doc = SerializeAll();
 
             //
             // to get a nice indentation, we have to create our own XmlWriter
@@ -126,15 +126,15 @@ namespace SyraRio.Tools
       {
          if (openGameDialog.ShowDialog() == DialogResult.OK)
          {
-            DeserealizeAll(openGameDialog.FileName);
+            DeserializeAll(openGameDialog.FileName);
             gameHistory.MoveLastAndUpdateNotation();
          }
          return true;
       }
       #endregion -------------------------------------------------------
 
-      #region Llll -------------------------------------------------------
-      private XmlDocument SerialiazeAll()
+      #region Serialization -------------------------------------------------------
+      private XmlDocument SerializeAll()
         {
             XmlDocument oDoc = new XmlDocument();
 
@@ -156,7 +156,7 @@ namespace SyraRio.Tools
 			/// history is reset and refilled only if no validation error was reported, so an
 			/// invalid file leaves the current game intact.
 			/// </summary>
-			private bool DeserealizeAll(string fileName)
+			private bool DeserializeAll(string fileName)
 			{
 				#region Read And Validate XMLSchema
             XmlSchemaSet schemaSet = new XmlSchemaSet();
@@ -277,26 +277,26 @@ namespace SyraRio.Tools
 						case MoveActionTypes.MovePiece:
 					   {
 							ActionMovePiece thisAction = (ActionMovePiece)moveAction;
-							XmlElement nodeAttack = oDoc.CreateElement("move", xmlnsGame);
-							actionNode.AppendChild(nodeAttack);
-							nodeAttack.SetAttribute("piece", thisAction.PieceType.ToString());
-							string fromNotation = CellPointToNotation(thisAction.From);
-							nodeAttack.SetAttribute("from", fromNotation);
-							s = CellPointToNotation(thisAction.To);
-							nodeAttack.SetAttribute("to", s);
-							break;
-					   }
-						case MoveActionTypes.ProduceAttack:
-					   {
-							ActionProduceAttack thisAction = (ActionProduceAttack)moveAction;
-							XmlElement nodeMove = oDoc.CreateElement("attack", xmlnsGame);
+							XmlElement nodeMove = oDoc.CreateElement("move", xmlnsGame);
 							actionNode.AppendChild(nodeMove);
 							nodeMove.SetAttribute("piece", thisAction.PieceType.ToString());
 							string fromNotation = CellPointToNotation(thisAction.From);
 							nodeMove.SetAttribute("from", fromNotation);
 							s = CellPointToNotation(thisAction.To);
 							nodeMove.SetAttribute("to", s);
-							nodeMove.SetAttribute("captured", thisAction.CapturedPiece.ToString());
+							break;
+					   }
+						case MoveActionTypes.ProduceAttack:
+					   {
+							ActionProduceAttack thisAction = (ActionProduceAttack)moveAction;
+							XmlElement nodeAttack = oDoc.CreateElement("attack", xmlnsGame);
+							actionNode.AppendChild(nodeAttack);
+							nodeAttack.SetAttribute("piece", thisAction.PieceType.ToString());
+							string fromNotation = CellPointToNotation(thisAction.From);
+							nodeAttack.SetAttribute("from", fromNotation);
+							s = CellPointToNotation(thisAction.To);
+							nodeAttack.SetAttribute("to", s);
+							nodeAttack.SetAttribute("captured", thisAction.CapturedPiece.ToString());
 							break;
 					   }
 						case MoveActionTypes.PawnTransformation:
@@ -537,7 +537,7 @@ namespace SyraRio.Tools
 
 				int cpY = verticalSize - Convert.ToInt32(notation[1].ToString());
 
-				return new CellPoint(cpX, cpY); ;
+				return new CellPoint(cpX, cpY);
 			}
 
 

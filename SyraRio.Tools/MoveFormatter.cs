@@ -46,8 +46,7 @@ namespace SyraRio.Tools
     private string formatCellPoint(CellPoint cp)
     {
       string strVertical = string.Format("{0}", verticalSize - cp.Y);
-      string strHorizontal = new char[] { 'a', 'b', 'c', 'd', 'e', 'f', 'g', 'h' }[cp.X] + strVertical;
-      return strHorizontal;
+      return new char[] { 'a', 'b', 'c', 'd', 'e', 'f', 'g', 'h' }[cp.X] + strVertical;
     }
 
     internal string FormatAction(MoveAction moveAction)

@@ -467,7 +467,7 @@ namespace SyraRio.Tools
                         // Requires an existing row: a black move updates the row opened by the
                         // preceding white move or by the reserve row.
                         int lastIndex = internalList.Count - 1;
-                        w = (WholeMoveDescription)internalList[lastIndex];
+                        w = internalList[lastIndex];
                         w.BlackMove = newBlackMove;
                         w.BlackReserve = newBlackReserve;
                         if (raiseListChangeEvents)
@@ -489,12 +489,12 @@ namespace SyraRio.Tools
             // Odd history indices are white moves, because index 0 is the reserve action.
             bool white = gameHistoryIndex % 2 == 1;
 
-            WholeMoveDescription word = (WholeMoveDescription)internalList[moveIndex];
+            WholeMoveDescription row = internalList[moveIndex];
 
             if (white)
             {
                 string whiteReserve = moveFormatter.FormatReserveStay(gameHistory.GameState.reserveWhite);
-                word.WhiteReserve = whiteReserve;
+                row.WhiteReserve = whiteReserve;
                 // For a white change, notification is raised only when the changed row is the last
                 // one.
                 if (moveIndex == Count - 1)//last item changed
@@ -508,7 +508,7 @@ namespace SyraRio.Tools
             else
             {
                 string blackReserve = moveFormatter.FormatReserveStay(gameHistory.GameState.reserveBlack);
-                word.BlackReserve = blackReserve;
+                row.BlackReserve = blackReserve;
                 if (raiseListChangeEvents)
                 {
                     OnListChanged(this, new ListChangedEventArgs(ListChangedType.ItemChanged, moveIndex));

@@ -91,9 +91,9 @@ namespace SyraRio.Tools
 		public int cellHeight { get { return _cellHeight;} }
 
 		#region Construction and initialization
-		public ReserveSkinProperties(SkinParser skinPareser)
+		public ReserveSkinProperties(SkinParser skinParser)
 		{
-			skinParser = skinPareser;
+			this.skinParser = skinParser;
 			// Seven slots per colour, indexed by the integer value of PieceType in getPieceImage.
 			f_blackPieceImages = new Image[7];
 			f_whitePieceImages = new Image[7];
@@ -303,8 +303,7 @@ namespace SyraRio.Tools
 			string src2 = skinParser.getImageSrc("s:border", _reserveNode);
 			// The border is a blank image the size of the horizontal strip, so this must run after
 			// the strip exists.
-			Image im2 = new Bitmap(_imAllCells_Horizontal.Width, _imAllCells_Horizontal.Height);
-			_imBorder_Horizontal = im2;
+			_imBorder_Horizontal = new Bitmap(_imAllCells_Horizontal.Width, _imAllCells_Horizontal.Height);
 			_imBorder_Vertical = rotateImage(_imBorder_Horizontal);
 		}
 

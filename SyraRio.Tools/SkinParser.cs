@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Schema;
-using ContainerControl = System.Windows.Forms.Panel;
 using System.ComponentModel;
 using SyraRio.Model;
 using SyraRio.Common;
@@ -155,7 +154,7 @@ namespace SyraRio.Tools{
 		private XmlReaderSettings readerSettings = null;
 		public XmlNamespaceManager nsmgr = null;
 		String fnXSD_default;
-		String skinNamespase;
+		String skinNamespace;
 		string fnSkin_default;
 
 		public XmlDocument oDoc = null;
@@ -205,7 +204,7 @@ namespace SyraRio.Tools{
 			Properties.Settings.Default.Save();
 			fnXSD_default = SkinLocationHandler.SkinXSDPath;
 			fnSkin_default = SkinLocationHandler.SkinDefaultPath;
-			skinNamespase = Properties.Settings.Default.XmlnsSkin;
+			skinNamespace = Properties.Settings.Default.XmlnsSkin;
 			
 			
 			// The schema must be loaded before loadFile, because loadFile builds its reader from
@@ -304,13 +303,13 @@ namespace SyraRio.Tools{
 			nsmgr = new XmlNamespaceManager(oDoc.NameTable);
 			// The "s" prefix maps to the skin namespace from settings. The prefix in the document
 			// itself does not matter.
-			nsmgr.AddNamespace("s",skinNamespase);
+			nsmgr.AddNamespace("s",skinNamespace);
 		}
 		
 		private void loadXSDSchema(string fnSchema){
 			XmlSchemaSet set = new XmlSchemaSet();
 			//Add the schema to the collection.
-            set.Add(skinNamespase, fnSchema);
+            set.Add(skinNamespace, fnSchema);
 	
             //Set the validation settings.
             XmlReaderSettings settings = new XmlReaderSettings();

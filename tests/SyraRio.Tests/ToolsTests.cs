@@ -144,7 +144,7 @@ namespace SyraRio.Tests
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".kcgame");
             GameLoadSave writer = new GameLoadSave();
             writer.GameHistory = saved.History;
-            XmlDocument doc = (XmlDocument)typeof(GameLoadSave).GetMethod("SerialiazeAll", Private).Invoke(writer, null);
+            XmlDocument doc = (XmlDocument)typeof(GameLoadSave).GetMethod("SerializeAll", Private).Invoke(writer, null);
             doc.Save(file);
 
             XmlReaderSettings settings = new XmlReaderSettings();
@@ -161,7 +161,7 @@ namespace SyraRio.Tests
             reader2.GameHistory = loaded.History;
             OpenFileDialog dialog = (OpenFileDialog)typeof(GameLoadSave).GetField("openGameDialog", Private).GetValue(reader2);
             dialog.FileName = file;
-            typeof(GameLoadSave).GetMethod("DeserealizeAll", Private).Invoke(reader2, new object[] { file });
+            typeof(GameLoadSave).GetMethod("DeserializeAll", Private).Invoke(reader2, new object[] { file });
             loaded.History.MoveLastAndUpdateNotation();
             File.Delete(file);
             return loaded;
