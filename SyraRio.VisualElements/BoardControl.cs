@@ -590,11 +590,9 @@ namespace SyraRio.VisualElements
 			Rectangle srcRect = new Rectangle(0, 0, cellWidth, cellHeight);
 
 			
-			bool drawWhite = false;
-
-				// A cell whose coordinate sum is even takes the white highlight image and an odd
-				// one the black, following the board's alternating colors.
-				drawWhite = (cellCoord.X + cellCoord.Y) % 2 == 0;
+			// A cell whose coordinate sum is even takes the white highlight image and an odd
+			// one the black, following the board's alternating colors.
+			bool drawWhite = (cellCoord.X + cellCoord.Y) % 2 == 0;
 
 			Image imM = (drawWhite ? 
 				SkinParser.Reserve.imHighlitedCell(PieceColor.White) :

@@ -19,7 +19,7 @@ namespace SyraRio.VisualElements
         private Label lblBlack;
         private Label lblWhite;
         private ImageList imageList1;
-        private Timer showЕntermediateTimer;
+        private Timer showIntermediateTimer;
         private System.ComponentModel.IContainer components = null;
 
         private PieceColor moveOf = PieceColor.White;
@@ -50,7 +50,7 @@ namespace SyraRio.VisualElements
             this.lblWhite = new System.Windows.Forms.Label();
             this.clockIndicatorWhite = new ClockIndicator(this.components);
             this.clockIndicatorBlack = new ClockIndicator(this.components);
-            this.showЕntermediateTimer = new System.Windows.Forms.Timer(this.components);
+            this.showIntermediateTimer = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // timer
@@ -106,9 +106,9 @@ namespace SyraRio.VisualElements
             this.clockIndicatorBlack.TabIndex = 2;
             this.clockIndicatorBlack.TimeElapsed = System.TimeSpan.Parse("00:00:00");
             // 
-            // showЕntermediateTimer
+            // showIntermediateTimer
             // 
-            this.showЕntermediateTimer.Tick += new System.EventHandler(this.showЕntermediateTimer_Tick);
+            this.showIntermediateTimer.Tick += new System.EventHandler(this.showIntermediateTimer_Tick);
             // 
             // ChessClocks
             // 
@@ -212,7 +212,7 @@ namespace SyraRio.VisualElements
             MoveOf = PieceColor.White;
             clockIndicatorWhite.Reset();
             clockIndicatorBlack.Reset();
-            showЕntermediateTimer.Enabled = false;
+            showIntermediateTimer.Enabled = false;
         }
         public void Start()
         {
@@ -238,22 +238,22 @@ namespace SyraRio.VisualElements
             clockIndicatorWhite.ShowIntermediateTime(timeWhite);
             clockIndicatorBlack.ShowIntermediateTime(timeBlack);
             intermediateTimeTurned = DateTime.Now;
-            // The display ends on the first showЕntermediateTimer tick after this moment, so it
+            // The display ends on the first showIntermediateTimer tick after this moment, so it
             // can last up to one tick longer than the delay.
             intermediateTimeEnd = intermediateTimeTurned + TimeSpan.FromMilliseconds(intermediateTimeDelay);
-            showЕntermediateTimer.Enabled = true;
+            showIntermediateTimer.Enabled = true;
         }
 
-        public void StopShowЕntermediateTime()
+        public void StopShowIntermediateTime()
         {
             clockIndicatorWhite.StopShowIntermediateTime();
             clockIndicatorBlack.StopShowIntermediateTime();
-            showЕntermediateTimer.Enabled = false;
+            showIntermediateTimer.Enabled = false;
         }
 
-        private void showЕntermediateTimer_Tick(object sender, EventArgs e)
+        private void showIntermediateTimer_Tick(object sender, EventArgs e)
         {
-            if (DateTime.Now > intermediateTimeEnd) StopShowЕntermediateTime();
+            if (DateTime.Now > intermediateTimeEnd) StopShowIntermediateTime();
         }
 
         private void changePlayerMoveOf(PieceColor newMoveOf)

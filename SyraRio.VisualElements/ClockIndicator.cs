@@ -172,9 +172,9 @@ namespace SyraRio.VisualElements
             m_blnIsTicking = false;
             m_dtmTurnStart = DateTime.Now;
         }
-        internal void ShowIntermediateTime(TimeSpan timeWhite)
+        internal void ShowIntermediateTime(TimeSpan time)
         {
-            intermediateTime = timeWhite;
+            intermediateTime = time;
             isIntermediateTimeDisplayed = true;
         }
         internal void StopShowIntermediateTime()
@@ -214,21 +214,21 @@ namespace SyraRio.VisualElements
             else curTime = intermediateTime;
 
 
-            int secondDigit, secondDigitL, secondDigitH;
+            int number, digitL, digitH;
 
             // Only the units digit of hours is shown; 10 hours or more shows the same as 0 to 9,
             // and whole days are not included.
-            secondDigit = curTime.Hours;
-            secondDigitH = secondDigit / 10;
-            secondDigitL = secondDigit % 10;
+            number = curTime.Hours;
+            digitH = number / 10;
+            digitL = number % 10;
 
-            curFigure = secondDigitL;
+            curFigure = digitL;
 
             if (lastDrawed.HoursL != curFigure)
             {
                 // With zero hours, strip images 10 go into the hour slot and the next slot instead
                 // of a 0; with hours, image 12 goes into the next slot.
-                if (secondDigitL == 0)
+                if (digitL == 0)
                 {
                     DrawFigure(bufferedGraphics, 10, 0);
                     DrawFigure(bufferedGraphics, 10, 1);
@@ -238,42 +238,42 @@ namespace SyraRio.VisualElements
                     DrawFigure(bufferedGraphics, curFigure, 0);
                     DrawFigure(bufferedGraphics, 12, 1);
                 }
-                lastDrawed.HoursL = secondDigitL;
+                lastDrawed.HoursL = digitL;
             }
 
 
-            secondDigit = curTime.Minutes;
-            secondDigitH = secondDigit / 10;
-            secondDigitL = secondDigit % 10;
-            if (lastDrawed.MinutesH != secondDigitH)
+            number = curTime.Minutes;
+            digitH = number / 10;
+            digitL = number % 10;
+            if (lastDrawed.MinutesH != digitH)
             {
-                DrawFigure(bufferedGraphics, secondDigitH, 2);
-                lastDrawed.MinutesH = secondDigitH;
+                DrawFigure(bufferedGraphics, digitH, 2);
+                lastDrawed.MinutesH = digitH;
             }
 
-            if (lastDrawed.MinutesL != secondDigitL)
+            if (lastDrawed.MinutesL != digitL)
             {
-                DrawFigure(bufferedGraphics, secondDigitL, 3);
+                DrawFigure(bufferedGraphics, digitL, 3);
                 // Slot 4 takes strip image 12 each time the minute units change, putting the
                 // separator back.
                 DrawFigure(bufferedGraphics, 12, 4);
-                lastDrawed.MinutesL = secondDigitL;
+                lastDrawed.MinutesL = digitL;
             }
              
 
-            secondDigit = curTime.Seconds;
-            secondDigitH = secondDigit / 10;
-            secondDigitL = secondDigit % 10;
-            if (lastDrawed.SecondsH != secondDigitH)
+            number = curTime.Seconds;
+            digitH = number / 10;
+            digitL = number % 10;
+            if (lastDrawed.SecondsH != digitH)
             {
-                DrawFigure(bufferedGraphics, secondDigitH, 5);
-                lastDrawed.SecondsH = secondDigitH;
+                DrawFigure(bufferedGraphics, digitH, 5);
+                lastDrawed.SecondsH = digitH;
             }
 
-            if (lastDrawed.SecondsL != secondDigitL)
+            if (lastDrawed.SecondsL != digitL)
             {
-                DrawFigure(bufferedGraphics, secondDigitL, 6);
-                lastDrawed.SecondsL = secondDigitL;
+                DrawFigure(bufferedGraphics, digitL, 6);
+                lastDrawed.SecondsL = digitL;
             }
         }
 

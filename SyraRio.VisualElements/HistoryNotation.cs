@@ -242,7 +242,6 @@ namespace SyraRio.VisualElements
         public void SaveComponentSettings()
         {
             // save settings
-            DataGridViewColumnCollection dataGridViewColumnCollection = this.dataGridView1.Columns;
             this.historyNotationSettings.ColumnWidthIndex = this.dataGridView1.Columns["index"].Width;
             this.historyNotationSettings.ColumnOrderIndex = this.dataGridView1.Columns["index"].DisplayIndex;
             this.historyNotationSettings.ColumnWidthWhiteMove = this.dataGridView1.Columns["WhiteMove"].Width;

@@ -153,13 +153,13 @@ namespace SyraRio.VisualElements
         /// </summary>
         protected override Image RotateBorder(Image imBorder)
         {
-            Image searchedImage = new Bitmap(imBorder.Width, imBorder.Height);
-            Graphics gt = Graphics.FromImage(searchedImage);
+            Image rotatedImage = new Bitmap(imBorder.Width, imBorder.Height);
+            Graphics gt = Graphics.FromImage(rotatedImage);
             gt.DrawImage(imBorder, 0, 0);
             gt.Dispose();
-            searchedImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
+            rotatedImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
 
-            return searchedImage;
+            return rotatedImage;
         }
 
 
@@ -413,7 +413,7 @@ namespace SyraRio.VisualElements
             this.ResumeLayout(false);
         }
 
-        #region Mouse Contorller
+        #region Mouse Controller
         private class MainBoardMouseController
         {
             private MainBoard mainBoard;
@@ -447,7 +447,7 @@ namespace SyraRio.VisualElements
                                 if (dragablePiece.color == mainBoard.BoardState.ownerGameState.MoveOf)
                                 {
                                     PieceDragEventArgs pda = new PieceDragEventArgs(dragablePiece, sourcePieceType.SPT_MainBoard);
-                                    mainBoard.PieceDragEvent_(mainBoard, pda); ;
+                                    mainBoard.PieceDragEvent_(mainBoard, pda);
                                 }
                             }
                         }

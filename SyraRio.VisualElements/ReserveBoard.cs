@@ -261,14 +261,14 @@ namespace SyraRio.VisualElements {
 		}
 
 		protected override void DrawPieces(){
-			foreach(SyraRio.Model.Piece pie in boardState.aPieces){
-				Image pieIm = SkinParser.Board.getPieceImage(pie);
-				Point cp = CellCorner(pie.X,pie.Y);
+			foreach(SyraRio.Model.Piece piece in boardState.aPieces){
+				Image imPiece = SkinParser.Board.getPieceImage(piece);
+				Point cp = CellCorner(piece.X,piece.Y);
 				Rectangle targetRect = new Rectangle(cp.X,cp.Y,cellWidth,cellHeight);
 				if(f_Opened)
-					bufferedGraphics.Graphics.DrawImage(pieIm,targetRect,singleCellRect,GraphicsUnit.Pixel);
+					bufferedGraphics.Graphics.DrawImage(imPiece,targetRect,singleCellRect,GraphicsUnit.Pixel);
 				else{
-					bufferedGraphics.Graphics.DrawImage(pieIm,targetRect,
+					bufferedGraphics.Graphics.DrawImage(imPiece,targetRect,
 						singleCellRect.Left,singleCellRect.Top,singleCellRect.Width,singleCellRect.Height,
 						GraphicsUnit.Pixel,ClosedImageAttributes);
 				}
@@ -408,9 +408,9 @@ namespace SyraRio.VisualElements {
 						// last pawn in the row found to the right of the gap is moved into it.
 						// Only one pawn moves per removal, which keeps pawns packed to the left of
 						// the pawn row.
-						for(int ean = cellsDimentionX ; !reshuffled && ean-- > takenPiecePoint.X; )
-							if(reserveState.isCellOccupied(ean,takenPiecePoint.Y)){
-								Piece pawnFromEnd = reserveState.PieceAt(new CellPoint(ean,takenPiecePoint.Y));
+						for(int column = cellsDimentionX ; !reshuffled && column-- > takenPiecePoint.X; )
+							if(reserveState.isCellOccupied(column,takenPiecePoint.Y)){
+								Piece pawnFromEnd = reserveState.PieceAt(new CellPoint(column,takenPiecePoint.Y));
 								if(pawnFromEnd.pieceType == PieceType.Pawn){
 									reserveState.movePiece(pawnFromEnd.Coords,takenPiecePoint);
 									reshuffled = true;
@@ -495,16 +495,16 @@ namespace SyraRio.VisualElements {
 					reserve.Focus();
 					if(reserve.f_Opened){
 						if(reserve.IsInCell(e.X,e.Y)){
-							CellPoint filePoint = reserve.CellCoords(e.X,e.Y);
-							pieceTakenFromCell = reserve.selectCell(filePoint);
+							CellPoint cellPoint = reserve.CellCoords(e.X,e.Y);
+							pieceTakenFromCell = reserve.selectCell(cellPoint);
 							if(pieceTakenFromCell){
 								Reserve rs = reserve.reserveState;
-								Piece pie = rs.PieceAt(filePoint);
+								Piece piece = rs.PieceAt(cellPoint);
 								bool raisePieceDragEvent = true;
 								// While a king is in the reserve, only the king can be dragged
 								// out. Other pieces can still be selected but raise no drag event.
 								if(rs.IsKingInReserve){
-									if(rs.PieceAt(filePoint).pieceType != PieceType.King)
+									if(rs.PieceAt(cellPoint).pieceType != PieceType.King)
 										raisePieceDragEvent = false;
 								}
 								if(raisePieceDragEvent){
@@ -517,7 +517,7 @@ namespace SyraRio.VisualElements {
 											dragType = sourcePieceType.pieceTakenByBlack;
 											break;
 									}
-									PieceDragEventArgs dragArgs = new PieceDragEventArgs(pie,dragType);
+									PieceDragEventArgs dragArgs = new PieceDragEventArgs(piece,dragType);
 									reserve.PieceDragEvent_(reserve,dragArgs);
 								}
 							}
