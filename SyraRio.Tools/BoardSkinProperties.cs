@@ -96,7 +96,7 @@ namespace SyraRio.Tools
 			int type = (int)piece.pieceType;
 			// BishopBlack is forced to index 6, the slot it shares with BishopWhite. Other types index the
 			// arrays by their numeric value, so that value must be below 7.
-			if(piece.pieceType == PieceType.BishopBlack) type=6;
+			if(piece.pieceType == PieceType.BishopBlack) type=(int)PieceType.BishopWhite;
 			
 			switch (piece.color )
 			{
